@@ -1,0 +1,4 @@
+namespace Quant.Core
+{
+    public delegate void LogEventHandler(string type, string msg);
+}
