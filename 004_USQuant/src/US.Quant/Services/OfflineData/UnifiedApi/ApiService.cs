@@ -4,7 +4,6 @@ using System.Linq;
 using Quant.Common;
 using Quant.Common.Models;
 using Quant.Core.Concurrent;
-using Quant.Core.Extensions;
 
 namespace Quant.UnifiedApi
 {

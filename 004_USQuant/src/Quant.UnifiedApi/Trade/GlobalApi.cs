@@ -1,0 +1,38 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace Quant.UnifiedApi
+{
+    /// <summary>
+    /// 交易柜台接口（GlobalApi.dll）声明
+    /// </summary>
+    public static class GlobalApi
+    {
+        private const string DllName = "GlobalApi.dll";
+
+        [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        public static extern int Stock_ConnectGateway(StringBuilder errorMsg, int msgSize, string address, int port, string username, string password, int timeout);
+
+        [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        public static extern int Stock_ConnectServer(ref IntPtr handle, StringBuilder errorMsg, int msgSize, string address, int port,
+            string username, string password, string requestQueue, string answerQueue, int protocal, int timeout, string proxy, int useSSL);
+
+        [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        public static extern void Stock_DisconnectServer(IntPtr handle, bool freeMem);
+
+        [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        public static extern int Stock_LoginSFJY(IntPtr handle, string loginOrgid, string loginType, string loginAccount, string loginPassword, string loginNetaddr,
+            StringBuilder retMsg, int msgSize, string operateOrgid, string operway);
+
+        [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        public static extern int Stock_LoginSFJYByToken(IntPtr handle, string loginOrgid, string loginType, string loginAccount, string loginPassword, string dynamicpwd, string tokenkind, string loginNetaddr,
+            StringBuilder retMsg, int msgSize, string operateOrgid, string operway);
+
+        [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        public static extern int Stock_DoTrade(IntPtr handle, string funcID, string parameter, StringBuilder retMsg, int msgSize, string loginOrgid, string loginAccount);
+
+        [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        public static extern int Stock_DoTradeWithFixedParameter(IntPtr handle, string funcID, string fixedParameter, string parameter, StringBuilder retMsg, int msgSize);
+    }
+}
