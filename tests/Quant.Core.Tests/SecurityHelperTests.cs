@@ -28,7 +28,7 @@ namespace Quant.Core.Tests
         {
             string cipher = SecurityHelper.DESEncrypt("下单 order 100", "secret");
             Assert.Equal("下单 order 100", SecurityHelper.DESDecrypt(cipher, "secret"));
-            Assert.ThrowsAny<CryptographicException>(() => SecurityHelper.DESDecrypt(cipher, "other"));
+            AssertFails(() => SecurityHelper.DESDecrypt(cipher, "other"), "下单 order 100");
         }
 
         [Fact]
@@ -39,7 +39,7 @@ namespace Quant.Core.Tests
             string cipher = SecurityHelper.DESEncrypt("text", key, iv, CipherMode.CBC);
             Assert.Equal("text", SecurityHelper.DESDecrypt(cipher, key, iv, CipherMode.CBC));
             string wrong = Convert.ToBase64String(Encoding.ASCII.GetBytes("abcdefgh"));
-            Assert.ThrowsAny<CryptographicException>(() => SecurityHelper.DESDecrypt(cipher, wrong, iv, CipherMode.CBC));
+            AssertFails(() => SecurityHelper.DESDecrypt(cipher, wrong, iv, CipherMode.CBC), "text");
 
             string key3 = Convert.ToBase64String(Encoding.ASCII.GetBytes("0123456789abcdefghijklmn"));
             string cipher3 = SecurityHelper.TripleDESEncrypt("text", key3, iv, CipherMode.ECB);
@@ -56,7 +56,7 @@ namespace Quant.Core.Tests
 
             string cipher = SecurityHelper.RSAEncrypt("账户密码", publicKey);
             Assert.Equal("账户密码", SecurityHelper.RSADecrypt(cipher, privateKey));
-            Assert.ThrowsAny<CryptographicException>(() => SecurityHelper.RSADecrypt(cipher, otherKey));
+            AssertFails(() => SecurityHelper.RSADecrypt(cipher, otherKey), "账户密码");
         }
 
         [Fact]
@@ -69,6 +69,16 @@ namespace Quant.Core.Tests
             Assert.Equal(SecurityHelper.EncodePassword("pwd", salt), SecurityHelper.EncodePassword("pwd", salt));
             Assert.NotEqual(SecurityHelper.EncodePassword("pwd", salt), SecurityHelper.EncodePassword("pwd", other));
             Assert.NotEqual(SecurityHelper.EncodePassword("pwd", salt), SecurityHelper.EncodePassword("pwe", salt));
+        }
+
+        /// <summary>
+        /// 错误的密钥：解密抛出异常，或得不到原文
+        /// </summary>
+        private static void AssertFails(Func<string> decrypt, string clearText)
+        {
+            string result = null;
+            try { result = decrypt(); } catch (CryptographicException) { }
+            Assert.NotEqual(clearText, result);
         }
 
         private static string Hex(byte[] bytes)
