@@ -5,6 +5,12 @@ using System.Text;
 namespace Quant.UnifiedApi
 {
     /// <summary>
+    /// 算法单状态推送回调（report：一条记录，键值对以 \u0001 分隔）
+    /// </summary>
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+    public delegate void ReportCallback(IntPtr handle, string report);
+
+    /// <summary>
     /// 交易柜台接口（GlobalApi.dll）声明
     /// </summary>
     public static class GlobalApi
@@ -34,5 +40,11 @@ namespace Quant.UnifiedApi
 
         [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
         public static extern int Stock_DoTradeWithFixedParameter(IntPtr handle, string funcID, string fixedParameter, string parameter, StringBuilder retMsg, int msgSize);
+
+        /// <summary>
+        /// 注册算法单状态推送（callback 为 null 时注销）；注册期间调用方须保持委托的引用
+        /// </summary>
+        [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        public static extern int Stock_RegisterReport(IntPtr handle, ReportCallback callback);
     }
 }
