@@ -262,7 +262,7 @@ namespace CSToraTraderApi
         public delegate void RspQrySecurity(ref TstpSecurityField securityField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
         public delegate void RspQryOrder(ref TstpOrderField orderField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
         public delegate void RspQryIPOQuota(ref TstpIPOQuotaField iPOQuotaField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
-        public delegate void RspQryInvestorTradingFee(ref TstpInputTransferFundField inputTransferFundField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
+        public delegate void RspQryInvestorTradingFee(ref TstpInvestorTradingFeeField investorTradingFeeField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
         public delegate void RspQryTrade(ref TstpTradeField tradeField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
         public delegate void RspQryETFBasket(ref TstpETFBasketField eTFBasketField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
         public delegate void RspQryMarketData(ref TstpMarketDataField marketDataField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
