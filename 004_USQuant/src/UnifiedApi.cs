@@ -58,6 +58,8 @@ namespace Quant.UnifiedApi
 
         private int _handle;
         private LibraryWrapper _wrapper;
+        private ONRECEIVEDATA _funData;
+        private ONERRORMSG _funError;
 
         private DelegateCreate create;
         private DelegateDestroy destroy;
@@ -152,6 +154,8 @@ namespace Quant.UnifiedApi
         {
             try
             {
+                _funData = funData;
+                _funError = funError;
                 _handle = create(slibpath, funData, pParamData, funError, pParamMsg, bSnapshot, bAutoReRss);
             }
             catch (Exception ex)

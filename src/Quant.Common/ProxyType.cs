@@ -1,13 +1,12 @@
 namespace Quant.Common
 {
     /// <summary>
-    /// 代理服务器类型
+    /// 代理服务器类型（取值同行情接口的代理类型：0 无、1 SOCKS5、2 HTTP）
     /// </summary>
     public enum ProxyType
     {
         None = 0,
-        Socks4 = 1,
-        Socks5 = 2,
-        Http = 3
+        Socks5 = 1,
+        Http = 2
     }
 }

@@ -76,7 +76,7 @@ namespace Quant.Trade.Tests
             string tradeNo = msg.ToString().Split('\n')[1];
             Assert.Equal(0, TradeService.DoTrade(handle, "410101", "strategyno=1\u0001fundid=20001\u0001" + tradeNo + "\u0001wapexec=0\u0001bsflag=B\u0001credittype=0\u0001orderqty=100\u0001orderprice=10", msg, 1024));
             Assert.Equal(0, TradeService.DoTrade(handle, "410101", tradeNo + "\u0001wapexec=1", msg, 1024));
-            Assert.Contains(tradeNo + "\u0001strategyno=1\u0001fundid=20001\u0001status=2", report);
+            Assert.Contains(tradeNo + "\u0001strategyno=1\u0001fundid=20001\u0001status=3", report);
             GC.KeepAlive(callback);
         }
 

@@ -31,14 +31,14 @@ namespace Quant.Common.Models
         /// <summary>
         /// 不复权
         /// </summary>
-        none,
-        /// <summary>
-        /// 前复权
-        /// </summary>
-        pre,
+        NR,
         /// <summary>
         /// 后复权
         /// </summary>
-        post
+        BF,
+        /// <summary>
+        /// 前复权
+        /// </summary>
+        FR
     }
 }

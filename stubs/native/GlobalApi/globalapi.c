@@ -53,7 +53,7 @@ ORDERS. wapexec 0 (Network) adds: tradeno from 410001, unused; fundid of the acc
   and availablecredit -= orderqty*price; S0 the position's availqty -= orderqty; S2 its marginqty -= orderqty; refused
   if short. Status 0 (waiting) if startmode 1 and starttime is later today, else 1 (running, begintime = now); a waiting
   order turns 1 at its starttime (checked at each request). wapexec 1 (Stop), or 2 (Active) with waptype 1 (Lift),
-  stops order tradeno of that kind in status 0 or 1: status 2, endtime = now, frozen part released. Delete releases it
+  stops order tradeno of that kind in status 0 or 1: status 3 (stopped), endtime = now, frozen part released. Delete releases it
   too and reports status c. (C# enums: WapExec Network 0, Stop 1, Active 2; WapType None 0, Lift 1, sequence 2, quote 3.)
   Order record: kind (S sequence, Q quote) status orderdate ordertime begintime endtime hasorderedqty finishprocess
   (no child orders are placed here: both 0), then every pair of the adding request as sent. */
@@ -242,7 +242,7 @@ static int order(Sess *s, const char *q, char kind, char *msg)
     if (exec == 1 || (exec == 2 && kvi(q, "waptype") == 1)) {
         if (!o || o->kind != kind) return fail(msg, "order not found");
         if (o->st != '0' && o->st != '1') return fail(msg, "order is not active");
-        o->st = '2'; o->end = t;
+        o->st = '3'; o->end = t;
         freeze(o, -1);
         push(o);
         return 0;

@@ -192,7 +192,7 @@ namespace Quant.UnifiedApi
                         int size = Marshal.SizeOf(typeof(IndexTickData));
                         for (int i = 0; i < row; i++)
                         {
-                            IndexTickData sItem = (IndexTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(IndexTickData));
+                            IndexTickData sItem = (IndexTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(IndexTickData));
                             int digist = GetDigits(stocks, sItem.sSymbol, 2);
                             collection.Add(ConvertToTickData(sItem, digist));
                         }
@@ -206,7 +206,7 @@ namespace Quant.UnifiedApi
                         int size = Marshal.SizeOf(typeof(FuturesTickData));
                         for (int i = 0; i < row; i++)
                         {
-                            FuturesTickData sItem = (FuturesTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(FuturesTickData));
+                            FuturesTickData sItem = (FuturesTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(FuturesTickData));
                             int digist = GetDigits(stocks, sItem.sSymbol, 3);
                             collection.Add(ConvertToTickData(sItem, digist));
                         }
@@ -220,7 +220,7 @@ namespace Quant.UnifiedApi
                         int size = Marshal.SizeOf(typeof(OptionsTickData));
                         for (int i = 0; i < row; i++)
                         {
-                            OptionsTickData sItem = (OptionsTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(OptionsTickData));
+                            OptionsTickData sItem = (OptionsTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(OptionsTickData));
                             int digist = GetDigits(stocks, sItem.sSymbol, 3);
                             collection.Add(ConvertToTickData(sItem, digist));
                         }
@@ -234,7 +234,7 @@ namespace Quant.UnifiedApi
                         int size = Marshal.SizeOf(typeof(SecurityTickData));
                         for (int i = 0; i < row; i++)
                         {
-                            SecurityTickData sItem = (SecurityTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(SecurityTickData));
+                            SecurityTickData sItem = (SecurityTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityTickData));
                             int digist = GetDigits(stocks, sItem.sSymbol, 3);
                             collection.Add(ConvertToTickData(sItem, digist));
                         }
@@ -282,7 +282,7 @@ namespace Quant.UnifiedApi
                         int size = Marshal.SizeOf(typeof(IndexTickData));
                         for (int i = 0; i < row; i++)
                         {
-                            IndexTickData sItem = (IndexTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(IndexTickData));
+                            IndexTickData sItem = (IndexTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(IndexTickData));
                             int digist = GetDigits(stocks, sItem.sSymbol, 2);
                             collection.Add(ConvertToTickData(sItem, digist));
                         }
@@ -296,7 +296,7 @@ namespace Quant.UnifiedApi
                         int size = Marshal.SizeOf(typeof(FuturesTickData));
                         for (int i = 0; i < row; i++)
                         {
-                            FuturesTickData sItem = (FuturesTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(FuturesTickData));
+                            FuturesTickData sItem = (FuturesTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(FuturesTickData));
                             int digist = GetDigits(stocks, sItem.sSymbol, 3);
                             collection.Add(ConvertToTickData(sItem, digist));
                         }
@@ -310,7 +310,7 @@ namespace Quant.UnifiedApi
                         int size = Marshal.SizeOf(typeof(OptionsTickData));
                         for (int i = 0; i < row; i++)
                         {
-                            OptionsTickData sItem = (OptionsTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(OptionsTickData));
+                            OptionsTickData sItem = (OptionsTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(OptionsTickData));
                             int digist = GetDigits(stocks, sItem.sSymbol, 3);
                             collection.Add(ConvertToTickData(sItem, digist));
                         }
@@ -324,7 +324,7 @@ namespace Quant.UnifiedApi
                         int size = Marshal.SizeOf(typeof(SecurityTickData));
                         for (int i = 0; i < row; i++)
                         {
-                            SecurityTickData sItem = (SecurityTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(SecurityTickData));
+                            SecurityTickData sItem = (SecurityTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityTickData));
                             int digist = GetDigits(stocks, sItem.sSymbol, 3);
                             collection.Add(ConvertToTickData(sItem, digist));
                         }
@@ -371,7 +371,7 @@ namespace Quant.UnifiedApi
                     int size = Marshal.SizeOf(typeof(SecurityKdata));
                     for (int i = 0; i < row; i++)
                     {
-                        SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(SecurityKdata));
+                        SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityKdata));
                         int digist = GetDigits(stocks, sItem.sSymbol, 3);
                         collection.Add(ConvertToKdata(sItem, digist));
                     }
@@ -415,7 +415,7 @@ namespace Quant.UnifiedApi
                     int size = Marshal.SizeOf(typeof(SecurityKdata));
                     for (int i = 0; i < row; i++)
                     {
-                        SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(SecurityKdata));
+                        SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityKdata));
                         int digist = GetDigits(stocks, sItem.sSymbol, 3);
                         collection.Add(ConvertToKdata(sItem, digist));
                     }
@@ -456,7 +456,7 @@ namespace Quant.UnifiedApi
                     int size = Marshal.SizeOf(typeof(SecurityKdata));
                     for (int i = 0; i < row; i++)
                     {
-                        SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt32() + size * i), typeof(SecurityKdata));
+                        SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityKdata));
                         int digist = GetDigits(stocks, sItem.sSymbol, 3);
                         collection.Add(ConvertToKdata(sItem, digist));
                     }

@@ -53,7 +53,7 @@ namespace Quant.UnifiedApi
 
                 if (count > 0)
                 {
-                    info.Count = count - 1;
+                    info.Count = --count;
 
                     if (info.Count <= 0)
                     {

@@ -247,7 +247,7 @@ namespace Quant.UnifiedApi
             /// mask: calcutlated by formular   1 << (n-1) 1,2,4,8,16,32 n是市场编号.
             /// 有上海固收与深圳固收.
             /// </summary>
-            private string smask;
+            public string smask;
             /// <summary>
             /// 起始日期.
             /// </summary>

@@ -1,0 +1,94 @@
+// Stands in for Prism's event aggregator (Microsoft.Practices.Prism.Events): the members the program calls.
+// As in Prism, subscribers are held by weak reference; UIThread subscribers are called on the publishing thread
+// (there is no dispatcher here).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace Microsoft.Practices.Prism.Events
+{
+    /// <summary>
+    /// 订阅者在哪个线程上收到事件
+    /// </summary>
+    public enum ThreadOption
+    {
+        PublisherThread,
+        UIThread
+    }
+
+    /// <summary>
+    /// 事件基类
+    /// </summary>
+    public abstract class EventBase
+    {
+    }
+
+    /// <summary>
+    /// 带负载的事件
+    /// </summary>
+    public class CompositePresentationEvent<TPayload> : EventBase
+    {
+        private readonly List<Subscription> _subscriptions = new List<Subscription>();
+
+        public void Subscribe(Action<TPayload> action, ThreadOption threadOption)
+        {
+            lock (_subscriptions) _subscriptions.Add(new Subscription(action));
+        }
+
+        public void Publish(TPayload payload)
+        {
+            var actions = new List<Action<TPayload>>();
+            lock (_subscriptions)
+            {
+                _subscriptions.RemoveAll(s =>
+                {
+                    Action<TPayload> action = s.GetAction();
+                    if (action != null) actions.Add(action);
+                    return action == null;
+                });
+            }
+            foreach (Action<TPayload> action in actions) action(payload);
+        }
+
+        /// <summary>
+        /// 订阅：实例方法只弱引用其对象，对象回收后订阅随之失效
+        /// </summary>
+        private sealed class Subscription
+        {
+            private readonly Action<TPayload> _static;
+            private readonly WeakReference _target;
+            private readonly MethodInfo _method;
+
+            public Subscription(Action<TPayload> action)
+            {
+                if (action.Target == null) _static = action;
+                else { _target = new WeakReference(action.Target); _method = action.Method; }
+            }
+
+            public Action<TPayload> GetAction()
+            {
+                if (_static != null) return _static;
+                object target = _target.Target;
+                return target == null ? null : (Action<TPayload>)Delegate.CreateDelegate(typeof(Action<TPayload>), target, _method);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 事件聚合器：每种事件一个实例
+    /// </summary>
+    public class EventAggregator
+    {
+        private readonly Dictionary<Type, EventBase> _events = new Dictionary<Type, EventBase>();
+
+        public TEventType GetEvent<TEventType>() where TEventType : EventBase, new()
+        {
+            lock (_events)
+            {
+                EventBase e;
+                if (!_events.TryGetValue(typeof(TEventType), out e)) _events[typeof(TEventType)] = e = new TEventType();
+                return (TEventType)e;
+            }
+        }
+    }
+}
