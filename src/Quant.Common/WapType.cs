@@ -10,13 +10,13 @@ namespace Quant.Common
         /// </summary>
         Network = 0,
         /// <summary>
-        /// 主动干预（盘口算法单停止时使用）
-        /// </summary>
-        Active = 1,
-        /// <summary>
         /// 停止
         /// </summary>
-        Stop = 2
+        Stop = 1,
+        /// <summary>
+        /// 主动干预（盘口算法单停止时使用）
+        /// </summary>
+        Active = 2
     }
 
     /// <summary>
@@ -26,16 +26,16 @@ namespace Quant.Common
     {
         None = 0,
         /// <summary>
-        /// 盘口算法
+        /// 解除（盘口算法单停止时使用）
         /// </summary>
-        QuoteDynamic = 1,
+        Lift = 1,
         /// <summary>
         /// 时序算法
         /// </summary>
         SequenceDynamic = 2,
         /// <summary>
-        /// 解除（盘口算法单停止时使用）
+        /// 盘口算法
         /// </summary>
-        Lift = 3
+        QuoteDynamic = 3
     }
 }
