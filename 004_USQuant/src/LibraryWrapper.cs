@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 
@@ -9,9 +8,9 @@ namespace Quant.UnifiedApi
     /// 动态库包装：按顺序加载各 DLL（应用程序目录下），以委托形式取出函数
     /// Windows 用 LoadLibrary/GetProcAddress，其他系统用 dlopen/dlsym
     /// </summary>
-    public class LibraryWrapper : IDisposable
+    public class LibraryWrapper
     {
-        private readonly List<IntPtr> _handles = new List<IntPtr>();
+        private readonly IntPtr _handle; //第一个库，函数从中查找
         private static readonly bool _isWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
         /// <summary>
@@ -27,7 +26,7 @@ namespace Quant.UnifiedApi
                 {
                     throw new DllNotFoundException(string.Format("Failed to load library \"{0}\"", path));
                 }
-                _handles.Add(handle);
+                if (_handle == IntPtr.Zero) _handle = handle;
             }
         }
 
@@ -36,21 +35,12 @@ namespace Quant.UnifiedApi
         /// </summary>
         public T GetUnmanagedFunction<T>(string functionName) where T : class
         {
-            IntPtr p = _isWindows ? GetProcAddress(_handles[0], functionName) : dlsym(_handles[0], functionName);
+            IntPtr p = _isWindows ? GetProcAddress(_handle, functionName) : dlsym(_handle, functionName);
             if (p == IntPtr.Zero)
             {
                 throw new EntryPointNotFoundException(string.Format("Function \"{0}\" not found", functionName));
             }
             return Marshal.GetDelegateForFunctionPointer(p, typeof(T)) as T;
-        }
-
-        public void Dispose()
-        {
-            for (int i = _handles.Count - 1; i >= 0; i--)
-            {
-                if (_isWindows) FreeLibrary(_handles[i]); else dlclose(_handles[i]);
-            }
-            _handles.Clear();
         }
 
         #region 系统函数
@@ -63,17 +53,11 @@ namespace Quant.UnifiedApi
         [DllImport("kernel32.dll", CharSet = CharSet.Ansi, SetLastError = true)]
         private static extern IntPtr GetProcAddress(IntPtr module, string procName);
 
-        [DllImport("kernel32.dll")]
-        private static extern bool FreeLibrary(IntPtr module);
-
         [DllImport("libdl.so.2")]
         private static extern IntPtr dlopen(string fileName, int flags);
 
         [DllImport("libdl.so.2")]
         private static extern IntPtr dlsym(IntPtr handle, string symbol);
-
-        [DllImport("libdl.so.2")]
-        private static extern int dlclose(IntPtr handle);
         #endregion
     }
 }

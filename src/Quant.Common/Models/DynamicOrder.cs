@@ -29,8 +29,6 @@ namespace Quant.Common.Models
         public int ParamID { get; set; }
         /// <summary>资金账号</summary>
         public string FundID { get; set; }
-        /// <summary>算法类型</summary>
-        public WapType WapType { get; set; }
         /// <summary>母单编号</summary>
         public int ParentOrderID { get { return _parentOrderID; } set { Set(ref _parentOrderID, value); } }
         /// <summary>证券代码</summary>
@@ -39,52 +37,20 @@ namespace Quant.Common.Models
         public string Market { get; set; }
         /// <summary>证券类型</summary>
         public string StockType { get; set; }
-        /// <summary>交易类型（信用标识）</summary>
-        public string TradeType { get; set; }
         /// <summary>买卖方向（B、S）</summary>
         public string BsFlag { get { return _bsFlag; } set { Set(ref _bsFlag, value); } }
-        /// <summary>信用类型</summary>
-        public string CreditType { get; set; }
-        /// <summary>数量类型（0 按数量）</summary>
-        public int OrderQtyType { get; set; }
         /// <summary>目标数量</summary>
         public decimal OrderQuantity { get { return _orderQuantity; } set { Set(ref _orderQuantity, value); } }
-        /// <summary>目标金额</summary>
-        public decimal OrderAmount { get; set; }
         /// <summary>单笔上限</summary>
         public int SubOrderMaxQty { get; set; }
-        /// <summary>价格类型（1 最新价、2 盘口价、3 对手价、5 涨停价、6 跌停价）</summary>
-        public int OrderPriceType { get; set; }
-        /// <summary>价格档位</summary>
-        public int OrderPriceLevel { get; set; }
         /// <summary>委托价格</summary>
         public decimal OrderPrice { get; set; }
-        /// <summary>浮动跳数</summary>
-        public int FloatPoint { get; set; }
         /// <summary>委托限价</summary>
         public decimal OrderLimitPrice { get; set; }
         /// <summary>下单间隔（秒，时序）</summary>
         public int OrdersFrequency { get; set; }
-        /// <summary>子单有效期（秒，到期撤单）</summary>
-        public int SubOrderValidPeriod { get; set; }
-        /// <summary>下单量方式（0 无、1 定量、2 随机量、3 盘口比例，时序）</summary>
-        public int OrderNumLimitType { get; set; }
-        /// <summary>定量值</summary>
-        public decimal FixValue { get; set; }
-        /// <summary>盘口深度</summary>
-        public int MarketDeep { get; set; }
         /// <summary>盘口比例</summary>
         public decimal MarketTradeRatio { get; set; }
-        /// <summary>价格递进上限（时序）</summary>
-        public decimal OrderMaxPrice { get; set; }
-        /// <summary>价格递进下限（时序）</summary>
-        public decimal OrderMinPrice { get; set; }
-        /// <summary>价格递进方式（0 无、1 递增、2 递减，时序）</summary>
-        public int OrderLimitPriceType { get; set; }
-        /// <summary>启动方式（0 立即、1 定时）</summary>
-        public int StartMode { get; set; }
-        /// <summary>最小交易单位</summary>
-        public int MinTradeUnit { get; set; }
         /// <summary>委托耗时（分钟，时序）</summary>
         public int ExecuteTime { get; set; }
         #endregion
