@@ -13,7 +13,7 @@ namespace Quant.Common.ViewModels
         /// <summary>
         /// 通知属性已改变
         /// </summary>
-        protected void RaisePropertyChanged(string propertyName)
+        protected virtual void RaisePropertyChanged(string propertyName)
         {
             PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));

@@ -2,23 +2,20 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Quant.Common.ViewModels;
 
 namespace Quant.Framework.ViewModels
 {
     /// <summary>
     /// 视图模型基类：属性改变通知；属性的错误显示在绑定该属性的控件上
     /// </summary>
-    public class BaseViewModel : INotifyPropertyChanged, INotifyDataErrorInfo
+    public class BaseViewModel : NotifyObject, INotifyDataErrorInfo
     {
         #region Fields
         private readonly Dictionary<string, string> _errors = new Dictionary<string, string>();
         #endregion
 
         #region Events
-        /// <summary>
-        /// 属性已改变
-        /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
         /// 属性的错误已改变
         /// </summary>
@@ -37,10 +34,10 @@ namespace Quant.Framework.ViewModels
         /// 通知属性已改变，并清除该属性的错误
         /// </summary>
         /// <param name="propertyName">属性名</param>
-        protected void RaisePropertyChanged(string propertyName)
+        protected override void RaisePropertyChanged(string propertyName)
         {
             RemoveError(propertyName);
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            base.RaisePropertyChanged(propertyName);
         }
 
         /// <summary>
