@@ -2,8 +2,12 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
+using System.Windows.Threading;
 using Quant.Common;
 using Quant.Framework;
 using Quant.Framework.ViewModels;
@@ -23,6 +27,10 @@ namespace Quant.Shell
         {
             var settings = ConfigurationManager.AppSettings;
             var app = new Application();
+            //视图在 Run 之前建立：先设好界面线程的同步上下文，UIThread 订阅的事件才投递到界面线程
+            SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext(app.Dispatcher));
+            //校验错误（如新增算法单的输入检查）显示在出错控件的下方
+            Validation.ErrorTemplateProperty.OverrideMetadata(typeof(Control), new FrameworkPropertyMetadata(CreateErrorTemplate()));
 
             DataResult login = AccountManager.Login(settings["CounterAddress"], int.Parse(settings["CounterPort"]), settings["Account"], settings["Password"]);
             if (!login.IsSuccess)
@@ -42,6 +50,28 @@ namespace Quant.Shell
 
             AccountManager.Logout();
             quote.Disconnect();
+        }
+
+        /// <summary>
+        /// 校验错误模板：红框，框下显示第一条错误信息
+        /// </summary>
+        private static ControlTemplate CreateErrorTemplate()
+        {
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BorderBrushProperty, Brushes.Red);
+            border.SetValue(Border.BorderThicknessProperty, new Thickness(1));
+            border.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Left);
+            border.AppendChild(new FrameworkElementFactory(typeof(AdornedElementPlaceholder)));
+            var message = new FrameworkElementFactory(typeof(TextBlock));
+            message.SetValue(TextBlock.ForegroundProperty, Brushes.Red);
+            message.SetValue(TextBlock.BackgroundProperty, Brushes.White);
+            message.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Left);
+            message.SetValue(UIElement.IsHitTestVisibleProperty, false);
+            message.SetBinding(TextBlock.TextProperty, new Binding("[0].ErrorContent"));
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.AppendChild(border);
+            panel.AppendChild(message);
+            return new ControlTemplate(typeof(Control)) { VisualTree = panel };
         }
 
         /// <summary>

@@ -1,9 +1,11 @@
 // Stands in for Prism's event aggregator (Microsoft.Practices.Prism.Events): the members the program calls.
-// As in Prism, subscribers are held by weak reference; UIThread subscribers are called on the publishing thread
-// (there is no dispatcher here).
+// As in Prism, subscribers are held by weak reference. A UIThread subscriber that subscribed on a UI thread (an STA
+// thread with a synchronization context) is called later on that thread, posted there; any other subscriber is called
+// at once on the publishing thread.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 
 namespace Microsoft.Practices.Prism.Events
 {
@@ -32,7 +34,9 @@ namespace Microsoft.Practices.Prism.Events
 
         public void Subscribe(Action<TPayload> action, ThreadOption threadOption)
         {
-            lock (_subscriptions) _subscriptions.Add(new Subscription(action));
+            SynchronizationContext uiContext = threadOption == ThreadOption.UIThread && Thread.CurrentThread.GetApartmentState() == ApartmentState.STA
+                ? SynchronizationContext.Current : null;
+            lock (_subscriptions) _subscriptions.Add(new Subscription(action, uiContext));
         }
 
         public void Publish(TPayload payload)
@@ -51,25 +55,33 @@ namespace Microsoft.Practices.Prism.Events
         }
 
         /// <summary>
-        /// 订阅：实例方法只弱引用其对象，对象回收后订阅随之失效
+        /// 订阅：实例方法只弱引用其对象，对象回收后订阅随之失效；有界面线程上下文时投递到界面线程调用
         /// </summary>
         private sealed class Subscription
         {
             private readonly Action<TPayload> _static;
             private readonly WeakReference _target;
             private readonly MethodInfo _method;
+            private readonly SynchronizationContext _uiContext;
 
-            public Subscription(Action<TPayload> action)
+            public Subscription(Action<TPayload> action, SynchronizationContext uiContext)
             {
                 if (action.Target == null) _static = action;
                 else { _target = new WeakReference(action.Target); _method = action.Method; }
+                _uiContext = uiContext;
             }
 
             public Action<TPayload> GetAction()
             {
-                if (_static != null) return _static;
-                object target = _target.Target;
-                return target == null ? null : (Action<TPayload>)Delegate.CreateDelegate(typeof(Action<TPayload>), target, _method);
+                Action<TPayload> action = _static;
+                if (action == null)
+                {
+                    object target = _target.Target;
+                    if (target == null) return null;
+                    action = (Action<TPayload>)Delegate.CreateDelegate(typeof(Action<TPayload>), target, _method);
+                }
+                if (_uiContext == null) return action;
+                return payload => _uiContext.Post(state => action(payload), null);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.Prism.Events;
@@ -6,6 +7,7 @@ using Quant.Common.Events;
 using Quant.Common.Models;
 using Quant.Core;
 using Quant.Core.Config;
+using Quant.Core.Infrastructure.Hostinfo;
 using Quant.Framework;
 using Xunit;
 
@@ -39,16 +41,27 @@ namespace Quant.Common.Tests
         }
 
         [Fact]
-        public void CustomSettingIsSavedForTheNextStart()
+        public void CustomSettingStartsWithFixedCapacityAndIsSavedForTheNextStart()
         {
-            CustomSetting.PositionPercent = 30m;
-            CustomSetting.PositionDepthIndex = 3;
-            CustomSetting.IsRandomQuantity = true;
-            var saved = new AppConfig("CustomSetting");
-            Assert.Equal(30m, saved.Get<decimal>("PositionPercent"));
-            Assert.Equal(3, saved.Get<int>("PositionDepthIndex"));
-            Assert.True(saved.Get<bool>("IsRandomQuantity"));
-            Assert.False(saved.Get<bool>("NoSuchSetting"));
+            try
+            {
+                Assert.True(CustomSetting.IsFixedCapacity);
+                Assert.False(CustomSetting.IsRandomQuantity);
+                CustomSetting.IsFixedCapacity = false;
+                CustomSetting.IsRandomQuantity = true;
+                CustomSetting.PositionPercent = 30m;
+                CustomSetting.PositionDepthIndex = 3;
+                var saved = new AppConfig("CustomSetting");
+                Assert.False(saved.Get<bool>("IsFixedCapacity"));
+                Assert.True(saved.Get<bool>("IsRandomQuantity"));
+                Assert.Equal(30m, saved.Get<decimal>("PositionPercent"));
+                Assert.Equal(3, saved.Get<int>("PositionDepthIndex"));
+                Assert.False(saved.Get<bool>("NoSuchSetting"));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(HostInfo.AppPath, "CustomSetting.json"));
+            }
         }
 
         [Fact]

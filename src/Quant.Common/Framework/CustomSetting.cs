@@ -13,8 +13,8 @@ namespace Quant.Framework
         #region 下单数量
         /// <summary>下单数量</summary>
         public static bool IsOrderQuantity { get { return Get<bool>(); } set { Set(value); } }
-        /// <summary>定量</summary>
-        public static bool IsFixedCapacity { get { return Get<bool>(); } set { Set(value); } }
+        /// <summary>定量（未保存过时为选中，同高级设置窗口的初始选择）</summary>
+        public static bool IsFixedCapacity { get { return Get(true); } set { Set(value); } }
         /// <summary>随机量</summary>
         public static bool IsRandomQuantity { get { return Get<bool>(); } set { Set(value); } }
         /// <summary>按盘口比例挂单</summary>
@@ -42,9 +42,9 @@ namespace Quant.Framework
         public static decimal SequencePriceHighLimit { get { return Get<decimal>(); } set { Set(value); } }
         #endregion
 
-        private static T Get<T>([CallerMemberName] string key = null)
+        private static T Get<T>(T defaultValue = default(T), [CallerMemberName] string key = null)
         {
-            return _config.Get<T>(key);
+            return _config.Get<object>(key) == null ? defaultValue : _config.Get<T>(key);
         }
 
         private static void Set(object value, [CallerMemberName] string key = null)
