@@ -44,7 +44,7 @@ namespace Quant.Framework
 
         private static T Get<T>(T defaultValue = default(T), [CallerMemberName] string key = null)
         {
-            return _config.Get<object>(key) == null ? defaultValue : _config.Get<T>(key);
+            return _config.Get(key, defaultValue);
         }
 
         private static void Set(object value, [CallerMemberName] string key = null)

@@ -23,10 +23,10 @@ namespace Quant.Core.Config
         /// <summary>
         /// 读取配置项，没有时返回默认值
         /// </summary>
-        public T Get<T>(string key)
+        public T Get<T>(string key, T defaultValue = default(T))
         {
             object value = _cache.Get(key);
-            return value == null ? default(T) : (T)Convert.ChangeType(value, typeof(T));
+            return value == null ? defaultValue : (T)Convert.ChangeType(value, typeof(T));
         }
 
         /// <summary>
