@@ -232,14 +232,14 @@ namespace CSToraTraderApi
 
         #region 交易
         public delegate void RspOrderInsert(ref TstpInputOrderField pInputOrderField, ref TstpRspInfoField pRspInfo, int nRequestID, bool bIsLast);
-        public delegate void ErrRtnOrderInsert(ref TstpInputOrderField pInputOrderField, ref TstpRspInfoField pRspInfo, int nRequestID, bool bIsLast);
+        public delegate void ErrRtnOrderInsert(ref TstpInputOrderField pInputOrderField, ref TstpRspInfoField pRspInfo);
         public delegate void RtnOrder(ref TstpOrderField pOrderField);
         public delegate void RspOrderAction(ref TstpInputOrderActionField pInputOrderActionField, ref TstpRspInfoField pRspInfo, int nRequestID, bool bIsLast);
         public delegate void ErrRtnOrderAction(ref TstpOrderActionField pOrderAction, ref TstpRspInfoField pRspInfo);
         public delegate void RtnTrade(ref TstpTradeField pTradeField);
         public delegate void RtnMarketStatus(ref TstpMarketStatusField marketStatusField);
         public delegate void RspTransferFund(ref TstpInputTransferFundField inputTransferFundField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
-        public delegate void RtnTransferFund(ref TstpInputTransferFundField inputTransferFundField, ref TstpRspInfoField rspInfoField);
+        public delegate void RtnTransferFund(ref TstpInputTransferFundField inputTransferFundField, ref TstpRspInfoField rspInfoField, int nRequestID, bool bIsLast);
         public delegate void ErrRtnTransferFund(ref TstpInputTransferFundField inputTransferFundField, ref TstpRspInfoField rspInfoField);
         public delegate void RtnTransferPosition(ref TstpTransferPositionField transferPositionField);
         public delegate void ErrRtnTransferPosition(ref TstpTransferPositionField transferPositionField);
@@ -598,7 +598,8 @@ namespace CSToraTraderApi
             int ptrSize = Marshal.SizeOf(userPasswordUpdateField);
             IntPtr pUserPasswordUpdateField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(userPasswordUpdateField, pUserPasswordUpdateField, false);
-            return reqUserPasswordUpdate(requestID, pUserPasswordUpdateField);
+            try { return reqUserPasswordUpdate(requestID, pUserPasswordUpdateField); }
+            finally { Marshal.FreeHGlobal(pUserPasswordUpdateField); }
         }
 
         public int OrderInsert(int requestID, TstpInputOrderField inputOrderField)
@@ -606,7 +607,8 @@ namespace CSToraTraderApi
             int ptrSize = Marshal.SizeOf(inputOrderField);
             IntPtr pInputOrderField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(inputOrderField, pInputOrderField, false);
-            return reqOrderInsert(requestID, pInputOrderField);
+            try { return reqOrderInsert(requestID, pInputOrderField); }
+            finally { Marshal.FreeHGlobal(pInputOrderField); }
         }
 
         public int OrderAction(int requestID, TstpInputOrderActionField inputOrderActionField)
@@ -614,7 +616,8 @@ namespace CSToraTraderApi
             int ptrSize = Marshal.SizeOf(inputOrderActionField);
             IntPtr pInputOrderActionField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(inputOrderActionField, pInputOrderActionField, false);
-            return reqOrderAction(requestID, pInputOrderActionField);
+            try { return reqOrderAction(requestID, pInputOrderActionField); }
+            finally { Marshal.FreeHGlobal(pInputOrderActionField); }
         }
 
         public int QryOrder(int requestID, TstpQryOrderField qryOrderField)
@@ -622,7 +625,8 @@ namespace CSToraTraderApi
             int ptrSize = Marshal.SizeOf(qryOrderField);
             IntPtr pQryOrderField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryOrderField, pQryOrderField, false);
-            return reqQryOrder(requestID, pQryOrderField);
+            try { return reqQryOrder(requestID, pQryOrderField); }
+            finally { Marshal.FreeHGlobal(pQryOrderField); }
         }
 
         public int ReqTransferFund(int requestID, TstpInputTransferFundField inputTransferFundField)
@@ -630,7 +634,8 @@ namespace CSToraTraderApi
             int ptrSize = Marshal.SizeOf(inputTransferFundField);
             IntPtr pInputTransferFundField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(inputTransferFundField, pInputTransferFundField, false);
-            return reqTransferFund(requestID, pInputTransferFundField);
+            try { return reqTransferFund(requestID, pInputTransferFundField); }
+            finally { Marshal.FreeHGlobal(pInputTransferFundField); }
         }
 
         public int ReqQryInvestorTradingFee(int requestID, TstpQryInvestorTradingFeeField qryInvestorTradingFeeField)
@@ -638,7 +643,8 @@ namespace CSToraTraderApi
             int ptrSize = Marshal.SizeOf(qryInvestorTradingFeeField);
             IntPtr pQryInvestorTradingFeeField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryInvestorTradingFeeField, pQryInvestorTradingFeeField, false);
-            return reqQryInvestorTradingFee(requestID, pQryInvestorTradingFeeField);
+            try { return reqQryInvestorTradingFee(requestID, pQryInvestorTradingFeeField); }
+            finally { Marshal.FreeHGlobal(pQryInvestorTradingFeeField); }
         }
 
         public int ReqQryETFFile(int requestID, TstpQryETFFileField qryETFFileField)
@@ -646,140 +652,160 @@ namespace CSToraTraderApi
             int ptrSize = Marshal.SizeOf(qryETFFileField);
             IntPtr pQryETFFileField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryETFFileField, pQryETFFileField, false);
-            return reqQryETFFile(requestID, pQryETFFileField);
+            try { return reqQryETFFile(requestID, pQryETFFileField); }
+            finally { Marshal.FreeHGlobal(pQryETFFileField); }
         }
         public int ReqQryBUProxy(int requestID, TstpQryBUProxyField qryBUProxyField)
         {
             int ptrSize = Marshal.SizeOf(qryBUProxyField);
             IntPtr pQryBUProxyField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryBUProxyField, pQryBUProxyField, false);
-            return reqQryBUProxy(requestID, pQryBUProxyField);
+            try { return reqQryBUProxy(requestID, pQryBUProxyField); }
+            finally { Marshal.FreeHGlobal(pQryBUProxyField); }
         }
         public int ReqQryTradingAccount(int requestID, TstpQryTradingAccountField qryTradingAccountField)
         {
             int ptrSize = Marshal.SizeOf(qryTradingAccountField);
             IntPtr pQryTradingAccountField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryTradingAccountField, pQryTradingAccountField, false);
-            return reqQryTradingAccount(requestID, pQryTradingAccountField);
+            try { return reqQryTradingAccount(requestID, pQryTradingAccountField); }
+            finally { Marshal.FreeHGlobal(pQryTradingAccountField); }
         }
         public int ReqQryExchange(int requestID, TstpQryExchangeField qryExchangeField)
         {
             int ptrSize = Marshal.SizeOf(qryExchangeField);
             IntPtr pQryExchangeField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryExchangeField, pQryExchangeField, false);
-            return reqQryExchange(requestID, pQryExchangeField);
+            try { return reqQryExchange(requestID, pQryExchangeField); }
+            finally { Marshal.FreeHGlobal(pQryExchangeField); }
         }
         public int ReqQryOrderAction(int requestID, TstpQryOrderActionField qryOrderActionField)
         {
             int ptrSize = Marshal.SizeOf(qryOrderActionField);
             IntPtr pQryOrderActionField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryOrderActionField, pQryOrderActionField, false);
-            return reqQryOrderAction(requestID, pQryOrderActionField);
+            try { return reqQryOrderAction(requestID, pQryOrderActionField); }
+            finally { Marshal.FreeHGlobal(pQryOrderActionField); }
         }
         public int ReqQryUser(int requestID, TstpQryUserField qryUserField)
         {
             int ptrSize = Marshal.SizeOf(qryUserField);
             IntPtr pQryUserField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryUserField, pQryUserField, false);
-            return reqQryUser(requestID, pQryUserField);
+            try { return reqQryUser(requestID, pQryUserField); }
+            finally { Marshal.FreeHGlobal(pQryUserField); }
         }
         public int ReqQryInvestor(int requestID, TstpQryInvestorField qryInvestorField)
         {
             int ptrSize = Marshal.SizeOf(qryInvestorField);
             IntPtr pQryInvestorField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryInvestorField, pQryInvestorField, false);
-            return reqQryInvestor(requestID, pQryInvestorField);
+            try { return reqQryInvestor(requestID, pQryInvestorField); }
+            finally { Marshal.FreeHGlobal(pQryInvestorField); }
         }
         public int ReqQryPositionTransferDetail(int requestID, TstpQryPositionTransferDetailField qryPositionTransferDetailField)
         {
             int ptrSize = Marshal.SizeOf(qryPositionTransferDetailField);
             IntPtr pQryPositionTransferDetailField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryPositionTransferDetailField, pQryPositionTransferDetailField, false);
-            return reqQryPositionTransferDetail(requestID, pQryPositionTransferDetailField);
+            try { return reqQryPositionTransferDetail(requestID, pQryPositionTransferDetailField); }
+            finally { Marshal.FreeHGlobal(pQryPositionTransferDetailField); }
         }
         public int ReqQryTradingFee(int requestID, TstpQryTradingFeeField qryTradingFeeField)
         {
             int ptrSize = Marshal.SizeOf(qryTradingFeeField);
             IntPtr pQryTradingFeeField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryTradingFeeField, pQryTradingFeeField, false);
-            return reqQryTradingFee(requestID, pQryTradingFeeField);
+            try { return reqQryTradingFee(requestID, pQryTradingFeeField); }
+            finally { Marshal.FreeHGlobal(pQryTradingFeeField); }
         }
         public int ReqQryIPOInfo(int requestID, TstpQryIPOInfoField qryIPOInfoField)
         {
             int ptrSize = Marshal.SizeOf(qryIPOInfoField);
             IntPtr pQryIPOInfoField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryIPOInfoField, pQryIPOInfoField, false);
-            return reqQryIPOInfo(requestID, pQryIPOInfoField);
+            try { return reqQryIPOInfo(requestID, pQryIPOInfoField); }
+            finally { Marshal.FreeHGlobal(pQryIPOInfoField); }
         }
         public int ReqQryFundTransferDetail(int requestID, TstpQryFundTransferDetailField qryFundTransferDetailField)
         {
             int ptrSize = Marshal.SizeOf(qryFundTransferDetailField);
             IntPtr pQryFundTransferDetailField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryFundTransferDetailField, pQryFundTransferDetailField, false);
-            return reqQryFundTransferDetail(requestID, pQryFundTransferDetailField);
+            try { return reqQryFundTransferDetail(requestID, pQryFundTransferDetailField); }
+            finally { Marshal.FreeHGlobal(pQryFundTransferDetailField); }
         }
         public int ReqQryPosition(int requestID, TstpQryPositionField qryPositionField)
         {
             int ptrSize = Marshal.SizeOf(qryPositionField);
             IntPtr pQryPositionField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryPositionField, pQryPositionField, false);
-            return reqQryPosition(requestID, pQryPositionField);
+            try { return reqQryPosition(requestID, pQryPositionField); }
+            finally { Marshal.FreeHGlobal(pQryPositionField); }
         }
         public int ReqQrySecurity(int requestID, TstpQrySecurityField qrySecurityField)
         {
             int ptrSize = Marshal.SizeOf(qrySecurityField);
             IntPtr pQrySecurityField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qrySecurityField, pQrySecurityField, false);
-            return reqQrySecurity(requestID, pQrySecurityField);
+            try { return reqQrySecurity(requestID, pQrySecurityField); }
+            finally { Marshal.FreeHGlobal(pQrySecurityField); }
         }
         public int ReqQryIPOQuota(int requestID, TstpQryIPOQuotaField qryIPOQuotaField)
         {
             int ptrSize = Marshal.SizeOf(qryIPOQuotaField);
             IntPtr pQryIPOQuotaField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryIPOQuotaField, pQryIPOQuotaField, false);
-            return reqQryIPOQuota(requestID, pQryIPOQuotaField);
+            try { return reqQryIPOQuota(requestID, pQryIPOQuotaField); }
+            finally { Marshal.FreeHGlobal(pQryIPOQuotaField); }
         }
         public int ReqQryTrade(int requestID, TstpQryTradeField qryTradeField)
         {
             int ptrSize = Marshal.SizeOf(qryTradeField);
             IntPtr pQryTradeField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryTradeField, pQryTradeField, false);
-            return reqQryTrade(requestID, pQryTradeField);
+            try { return reqQryTrade(requestID, pQryTradeField); }
+            finally { Marshal.FreeHGlobal(pQryTradeField); }
         }
         public int ReqQryShareholderAccount(int requestID, TstpQryShareholderAccountField qryShareholderAccountField)
         {
             int ptrSize = Marshal.SizeOf(qryShareholderAccountField);
             IntPtr pQryShareholderAccountField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryShareholderAccountField, pQryShareholderAccountField, false);
-            return reqQryShareholderAccount(requestID, pQryShareholderAccountField);
+            try { return reqQryShareholderAccount(requestID, pQryShareholderAccountField); }
+            finally { Marshal.FreeHGlobal(pQryShareholderAccountField); }
         }
         public int ReqQryETFBasket(int requestID, TstpQryETFBasketField qryETFBasketField)
         {
             int ptrSize = Marshal.SizeOf(qryETFBasketField);
             IntPtr pQryETFBasketField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryETFBasketField, pQryETFBasketField, false);
-            return reqQryETFBasket(requestID, pQryETFBasketField);
+            try { return reqQryETFBasket(requestID, pQryETFBasketField); }
+            finally { Marshal.FreeHGlobal(pQryETFBasketField); }
         }
         public int ReqQryMarketData(int requestID, TstpQryMarketDataField qryMarketDataField)
         {
             int ptrSize = Marshal.SizeOf(qryMarketDataField);
             IntPtr pQryMarketDataField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryMarketDataField, pQryMarketDataField, false);
-            return reqQryMarketData(requestID, pQryMarketDataField);
+            try { return reqQryMarketData(requestID, pQryMarketDataField); }
+            finally { Marshal.FreeHGlobal(pQryMarketDataField); }
         }
         public int ReqQryOrderFundDetail(int requestID, TstpQryOrderFundDetailField qryOrderFundDetailField)
         {
             int ptrSize = Marshal.SizeOf(qryOrderFundDetailField);
             IntPtr pQryOrderFundDetailField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryOrderFundDetailField, pQryOrderFundDetailField, false);
-            return reqQryOrderFundDetail(requestID, pQryOrderFundDetailField);
+            try { return reqQryOrderFundDetail(requestID, pQryOrderFundDetailField); }
+            finally { Marshal.FreeHGlobal(pQryOrderFundDetailField); }
         }
         public int ReqQryMarket(int requestID, TstpQryMarketField qryMarketField)
         {
             int ptrSize = Marshal.SizeOf(qryMarketField);
             IntPtr pQryMarketField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(qryMarketField, pQryMarketField, false);
-            return reqQryMarket(requestID, pQryMarketField);
+            try { return reqQryMarket(requestID, pQryMarketField); }
+            finally { Marshal.FreeHGlobal(pQryMarketField); }
         }
 
         public int ReqInquiryJZFund(int requestID, TstpReqInquiryJZFundField reqInquiryJZFundField)
@@ -787,14 +813,16 @@ namespace CSToraTraderApi
             int ptrSize = Marshal.SizeOf(reqInquiryJZFundField);
             IntPtr pReqInquiryJZFundField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(reqInquiryJZFundField, pReqInquiryJZFundField, false);
-            return reqInquiryJZFund(requestID, pReqInquiryJZFundField);
+            try { return reqInquiryJZFund(requestID, pReqInquiryJZFundField); }
+            finally { Marshal.FreeHGlobal(pReqInquiryJZFundField); }
         }
         public int ReqTransferCollateral(int requestID, TstpInputTransferCollateralField inputTransferCollateralField)
         {
             int ptrSize = Marshal.SizeOf(inputTransferCollateralField);
             IntPtr pReqTransferCollateralField = Marshal.AllocHGlobal(ptrSize);
             Marshal.StructureToPtr(inputTransferCollateralField, pReqTransferCollateralField, false);
-            return reqTransferCollateral(requestID, pReqTransferCollateralField);
+            try { return reqTransferCollateral(requestID, pReqTransferCollateralField); }
+            finally { Marshal.FreeHGlobal(pReqTransferCollateralField); }
         }
         #endregion
         #endregion

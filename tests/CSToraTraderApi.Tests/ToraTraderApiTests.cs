@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using CSToraTraderApi;
 using Xunit;
@@ -287,6 +288,27 @@ namespace CSToraTraderApi.Tests
                 "investor Zhang", "shareholder A123456789", "md 10/100", "etf []"
             }, got);
             Assert.Equal(new[] { false, true, true, true, true, true, true, true, true, true }, last);
+        }
+
+        [Fact]
+        public void Requests_FreeTheirUnmanagedBlocks()
+        {
+            //未连接时本机即返回 -1: 只量各请求自己申请的非托管内存
+            Action send = () =>
+            {
+                _api.OrderInsert(1, Order(Tstp_Direction_Type.TORA_TSTP_D_Buy, 10.0, 100));
+                _api.OrderAction(2, new TstpInputOrderActionField());
+                _api.QryOrder(3, new TstpQryOrderField());
+                _api.ReqQryTradingAccount(4, new TstpQryTradingAccountField());
+                _api.ReqQryPosition(5, new TstpQryPositionField());
+                _api.ReqQryMarketData(6, new TstpQryMarketDataField());
+            };
+            for (int i = 0; i < 5000; i++) send();
+            var process = Process.GetCurrentProcess();
+            long before = process.WorkingSet64;
+            for (int i = 0; i < 50000; i++) send(); //每轮约 500 字节, 不释放时涨 25MB 以上
+            process.Refresh();
+            Assert.InRange(process.WorkingSet64 - before, long.MinValue, 8L << 20);
         }
     }
 }

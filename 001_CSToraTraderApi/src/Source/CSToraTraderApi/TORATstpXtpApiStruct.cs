@@ -317,7 +317,7 @@ namespace CSToraTraderApi
 		[MarshalAs(UnmanagedType.ByValTStr,SizeConst=11)]	///股东账户编码
 		public string ShareholderID;
 		///配股量
-		private long MaxVolume;
+		public long MaxVolume;
 	};
 	///输入撤销持仓信息
 	[StructLayout(LayoutKind.Sequential, Pack=4)]
