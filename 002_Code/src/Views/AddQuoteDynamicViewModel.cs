@@ -295,6 +295,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             _marketRealData = new MarketRealData();
 
             BindData();
+            view.Unloaded += (s, e) => StopTimer();
 
         }
 
@@ -558,7 +559,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             decimal orderprice = 0;
 
             int pricelevevl = DataConvert.ToInt32(PriceSource.SelectedValue);
-            if (pricelevevl > 0)
+            if (pricelevevl > 0 && pricelevevl != 12)
             {
                 orderpricetype = 2;
                 if (pricelevevl == 13) //跌停价
@@ -581,7 +582,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                     orderpricetype = 5;
                     orderprice = _marketRealData.NHighLimit;
                 }
-                orderpricelevel = -pricelevevl;
+                orderpricelevel = Math.Abs(pricelevevl);
             }
 
             int floatpoint = DataConvert.ToInt32(PriceFloatSource.SelectedValue); //浮动跳

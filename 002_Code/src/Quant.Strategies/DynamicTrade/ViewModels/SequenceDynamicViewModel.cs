@@ -166,6 +166,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                     _timer.Interval = TimeSpan.FromSeconds(_timerInterval);
                 else StopTimer();
             }
+            else if (IsAutoRefresh) StartTimer();
         }
 
         /// <summary>
@@ -275,6 +276,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
         private void StartTimer()
         {
             StopTimer();
+            if (_timerInterval <= 0) return; //不刷新
 
             _timer = new DispatcherTimer();
             _timer.Interval = TimeSpan.FromSeconds(_timerInterval);

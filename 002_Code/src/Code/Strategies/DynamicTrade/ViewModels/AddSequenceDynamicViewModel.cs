@@ -346,6 +346,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             TradeTypeChangedCommand = new RelayCommand(TradeTypeChanged);
             OrderIntervalChangedCommand = new RelayCommand(SetAutomaticCancellation);
             BindData();
+            view.Unloaded += (s, e) => StopTimer();
         }
 
         /// <summary>
@@ -651,7 +652,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             marketID = MarketManager.GetIDByMarket(SelectedStock.Market);
 
             var pricetype = PriceSource.SelectedValue.ToInt32();
-            if (pricetype > 0)//盘口价格
+            if (pricetype > 0 && pricetype != 12)//盘口价格
             {
                 orderpricetype = 2;
                 if (pricetype == 13) //跌停价

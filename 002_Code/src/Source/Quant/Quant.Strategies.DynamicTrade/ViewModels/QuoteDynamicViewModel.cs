@@ -266,6 +266,10 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                     StopTimer();
                 }
             }
+            else if (IsAutoRefresh)
+            {
+                StartTimer();
+            }
         }
 
         /// <summary>
@@ -318,6 +322,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
         private void StartTimer()
         {
             StopTimer();
+            if (_timerInterval <= 0) return; //不刷新
             _timer = new DispatcherTimer();
             _timer.Interval = TimeSpan.FromSeconds(_timerInterval);
             _timer.Tick += RefreshOrder;
