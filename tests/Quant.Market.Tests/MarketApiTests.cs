@@ -95,6 +95,8 @@ namespace Quant.Market.Tests
             Assert.Equal(0, s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, 4));
             Assert.Equal(new[] { "2 000001 6 9050", "2 000002 6 8000" }, _pushed);
             Assert.Equal(0, s.UnsubscribeByGroup("SZ", new[] { "000001", "000002" }, 6));
+            Assert.Equal(0, s.UnsubscribeByCode("SZ", "000001", 4));    //000001 还有一个订阅: 分组退订不退它
+            Assert.NotEqual(0, s.UnsubscribeByCode("SZ", "000002", 6)); //000002 已随分组退订
         }
 
         [Fact]

@@ -167,12 +167,22 @@ namespace Quant.UnifiedApi
 
         public int UnsubscribeByGroup(string market, string[] codes, int serviceID)
         {
+            var unusedCodes = new List<string>();
+
             for (int i = 0; i < codes.Length; i++)
             {
-                GetUnsubscribeCount(market, codes[i], serviceID);
+                if (GetUnsubscribeCount(market, codes[i], serviceID) <= 0)
+                {
+                    unusedCodes.Add(codes[i]);
+                }
             }
 
-            var h = _api.UnsubscribeByGroup(market, string.Join(_separator, codes), serviceID);
+            if (unusedCodes.Count == 0)
+            {
+                return 0;
+            }
+
+            var h = _api.UnsubscribeByGroup(market, string.Join(_separator, unusedCodes), serviceID);
 
             return h;
         }
