@@ -1,5 +1,5 @@
 /* Stand-in for ToraTraderApi.dll: the C++ bridge over the Tora (奇点) stock trading API that
- * 001_CSToraTraderApi/src/CSToraTraderApi.cs P/Invokes. build.sh makes libToraTraderApi.so of it;
+ * src/CSToraTraderApi/ToraTraderApi.cs P/Invokes. build.sh makes libToraTraderApi.so of it;
  * stubs/CSToraTraderApi.dll.config maps "ToraTraderApi.dll" and each decorated entry point
  * (?Connect@@YAXPAD0@Z ...) onto the plain names below. Linux/Mono only.
  *

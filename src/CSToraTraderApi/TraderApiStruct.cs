@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 namespace CSToraTraderApi
 {
-    //奇点(Tora)股票交易接口中 CSToraTraderApi.cs 所用的请求与应答结构(CTORATstp*Field), 字段次序与长度同C++头文件
+    //奇点(Tora)股票交易接口中 ToraTraderApi.cs 所用的请求与应答结构(CTORATstp*Field), 字段次序与长度同C++头文件
     #region 应答与登录
     ///响应信息
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 4)]
