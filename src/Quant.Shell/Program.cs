@@ -40,7 +40,7 @@ namespace Quant.Shell
             }
             ApiService quote = MarketManager.ApiService;
             if (!quote.Create(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settings["QuoteDataPath"]), null, IntPtr.Zero, null, IntPtr.Zero, false, true)
-                || quote.ConnectByStatic(settings["QuoteAddress"], int.Parse(settings["QuotePort"]), settings["Account"], settings["Password"], "", 0, 0, 10) != 0)
+                || quote.ConnectByStatic(settings["QuoteAddress"], int.Parse(settings["QuotePort"]), settings["Account"], settings["Password"], "", 0, SipMarketApi.UI_LOGIN_NORMAL, 10) != 0)
                 WindowManager.ShowMessage("行情连接失败", "", true);
 
             var tabs = new TabControl();

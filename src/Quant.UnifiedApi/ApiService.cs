@@ -75,37 +75,29 @@ namespace Quant.UnifiedApi
 
         public int SubscribeByAbstractID(uint id, byte mode, uint pos)
         {
-            var h = _api.SubscribeByAbstractID(id, mode, pos);
-
-            return h;
+            return _api.SubscribeByAbstractID(id, mode, pos);
         }
 
         public int UnSubscribeByAbstractID(uint id)
         {
-            var h = _api.UnsubscribeByAbstractID(id);
-
-            return h;
+            return _api.UnsubscribeByAbstractID(id);
         }
 
         public int SubscribeByAbstractIDS(uint[] ids, byte[] modes, uint[] poss, byte[] errorCodes, int size)
         {
-            var h = _api.SubscribeByAbstractIDS(ids, modes, poss, errorCodes, size);
-
-            return h;
+            return _api.SubscribeByAbstractIDS(ids, modes, poss, errorCodes, size);
         }
 
         public int UnSubscribeByAbstractIDS(uint[] ids, int size)
         {
-            var h = _api.UnsubscribeByAbstractIDS(ids, size);
-
-            return h;
+            return _api.UnsubscribeByAbstractIDS(ids, size);
         }
 
         public int SubscribeByCode(string market, string stockCode, byte mode, int serviceID, bool isInit = false)
         {
-            if (serviceID == 4)
+            if (serviceID == SipMarketApi.ID_STOCK_MARKETDATA)
             {
-                serviceID = (market == "SH" ? 9 : 6);
+                serviceID = (market == "SH" ? SipMarketApi.ID_SH_FASTDATA : SipMarketApi.ID_SZ_MARKETDATA);
             }
 
             var count = isInit ? 0 : GetSubscribeCount(market, stockCode, mode, serviceID);
@@ -115,16 +107,14 @@ namespace Quant.UnifiedApi
                 return 0;
             }
 
-            var h = _api.SubscribeByCode(market, stockCode, mode, serviceID);
-
-            return h;
+            return _api.SubscribeByCode(market, stockCode, mode, serviceID);
         }
 
         public int UnsubscribeByCode(string market, string stockCode, int serviceID)
         {
-            if (serviceID == 4)
+            if (serviceID == SipMarketApi.ID_STOCK_MARKETDATA)
             {
-                serviceID = (market == "SH" ? 9 : 6);
+                serviceID = (market == "SH" ? SipMarketApi.ID_SH_FASTDATA : SipMarketApi.ID_SZ_MARKETDATA);
             }
 
             var count = GetUnsubscribeCount(market, stockCode, serviceID);
@@ -134,23 +124,17 @@ namespace Quant.UnifiedApi
                 return 0;
             }
 
-            var h = _api.UnsubscribeByCode(market, stockCode, serviceID);
-
-            return h;
+            return _api.UnsubscribeByCode(market, stockCode, serviceID);
         }
 
         public int SubscribeByMarket(string market, byte mode, int serviceID)
         {
-            var h = _api.SubscribeByMarket(market, mode, serviceID);
-
-            return h;
+            return _api.SubscribeByMarket(market, mode, serviceID);
         }
 
         public int UnsubscribeByMarket(string market, int serviceID)
         {
-            var h = _api.UnsubscribeByMarket(market, serviceID);
-
-            return h;
+            return _api.UnsubscribeByMarket(market, serviceID);
         }
 
         public int SubscribeByGroup(string market, string[] codes, byte mode, int serviceID)
@@ -160,9 +144,7 @@ namespace Quant.UnifiedApi
                 GetSubscribeCount(market, codes[i], mode, serviceID);
             }
 
-            var h = _api.SubscribeByGroup(market, string.Join(_separator, codes), mode, serviceID);
-
-            return h;
+            return _api.SubscribeByGroup(market, string.Join(_separator, codes), mode, serviceID);
         }
 
         public int UnsubscribeByGroup(string market, string[] codes, int serviceID)
@@ -182,9 +164,7 @@ namespace Quant.UnifiedApi
                 return 0;
             }
 
-            var h = _api.UnsubscribeByGroup(market, string.Join(_separator, unusedCodes), serviceID);
-
-            return h;
+            return _api.UnsubscribeByGroup(market, string.Join(_separator, unusedCodes), serviceID);
         }
 
         public int UnsubscribeAll()
@@ -267,9 +247,7 @@ namespace Quant.UnifiedApi
 
         public int GenerateAbstract(string market, string stockCode, int serviceID, ref uint uid)
         {
-            var h = _api.GenerateAbstract(market, stockCode, serviceID, ref uid);
-
-            return h;
+            return _api.GenerateAbstract(market, stockCode, serviceID, ref uid);
         }
 
         public int ReqDataByAbstractID(IntPtr pt, int size)
@@ -279,9 +257,7 @@ namespace Quant.UnifiedApi
 
         public int ReqHistoryData(string market, string stockCode, int serviceID, uint pos, IntPtr pt, int size, ref int receivedSize)
         {
-            var h = _api.ReqHistoryData(market, stockCode, serviceID, pos, pt, size, ref receivedSize);
-
-            return h;
+            return _api.ReqHistoryData(market, stockCode, serviceID, pos, pt, size, ref receivedSize);
         }
 
         public bool GetCodeTableFirst(string market, ref SipMarketApi.tPOSMAP pos, ref SipMarketApi.Security_Code pCode)

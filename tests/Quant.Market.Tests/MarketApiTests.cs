@@ -34,7 +34,7 @@ namespace Quant.Market.Tests
         {
             var api = new SipMarketApi();
             Assert.NotEqual(0, api.Create(Data, _onData, IntPtr.Zero, null, IntPtr.Zero, true, false));
-            Assert.Equal(0, api.ConnectByStatic("127.0.0.1", 8000, "user", "pass", "127.0.0.1", 8001, 0, 5));
+            Assert.Equal(0, api.ConnectByStatic("127.0.0.1", 8000, "user", "pass", "127.0.0.1", 8001, SipMarketApi.UI_LOGIN_NORMAL, 5));
             return api;
         }
 
@@ -45,9 +45,9 @@ namespace Quant.Market.Tests
             Assert.False(s.Create(Path.Combine(Data, "none"), _onData, IntPtr.Zero, null, IntPtr.Zero, true, false));
             Assert.True(s.Create(Data, _onData, IntPtr.Zero, null, IntPtr.Zero, true, false));
             Assert.Equal(0, s.SetProxyServer(ProxyType.Http, "127.0.0.1", 8080, "user", "pass"));
-            Assert.NotEqual(0, s.ConnectByStatic("127.0.0.1", 0, "user", "pass", "127.0.0.1", 8001, 0, 5));
+            Assert.NotEqual(0, s.ConnectByStatic("127.0.0.1", 0, "user", "pass", "127.0.0.1", 8001, SipMarketApi.UI_LOGIN_NORMAL, 5));
             Assert.False(s.IsConnected);
-            Assert.Equal(0, s.ConnectByDynamic("127.0.0.1", 8000, SipMarketApi.SIP_SVR_WAN, SipMarketApi.WAN_TC, "user", "pass", 0, 5));
+            Assert.Equal(0, s.ConnectByDynamic("127.0.0.1", 8000, SipMarketApi.SIP_SVR_WAN, SipMarketApi.WAN_TC, "user", "pass", SipMarketApi.UI_LOGIN_NORMAL, 5));
             Assert.True(s.IsConnected);
             s.Disconnect();
             Assert.False(s.IsConnected);
@@ -56,7 +56,7 @@ namespace Quant.Market.Tests
             Assert.True(api.IsConnected());
             Assert.Equal(0, api.Disconnect());
             Assert.False(api.IsConnected());
-            Assert.Equal(0, api.ConnectByDynamic("127.0.0.1", 8000, 0, 0, "user", "pass", 0, 5));
+            Assert.Equal(0, api.ConnectByDynamic("127.0.0.1", 8000, SipMarketApi.SIP_SVR_WAN, SipMarketApi.WAN_TC, "user", "pass", SipMarketApi.UI_LOGIN_NORMAL, 5));
             api.Destroy();
             Assert.False(api.IsConnected());
         }
@@ -70,18 +70,18 @@ namespace Quant.Market.Tests
             Assert.Equal(0, s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_STOCK_MARKETDATA));
             Assert.Equal(new[] { "1 600000 9 10050", "1 600000 9 10120", "2 000001 6 9050" }, _pushed);
 
-            Assert.Equal(0, s.UnsubscribeByCode("SH", "600000", 4));
-            Assert.Equal(0, s.UnsubscribeByCode("SH", "600000", 4));
-            Assert.NotEqual(0, s.UnsubscribeByCode("SH", "600000", 4));
+            Assert.Equal(0, s.UnsubscribeByCode("SH", "600000", SipMarketApi.ID_STOCK_MARKETDATA));
+            Assert.Equal(0, s.UnsubscribeByCode("SH", "600000", SipMarketApi.ID_STOCK_MARKETDATA));
+            Assert.NotEqual(0, s.UnsubscribeByCode("SH", "600000", SipMarketApi.ID_STOCK_MARKETDATA));
         }
 
         [Fact]
         public void SubscribeStockListResubscribesAfterReconnect()
         {
             var s = Connected();
-            s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, 4);
+            s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_STOCK_MARKETDATA);
             s.Disconnect();
-            s.ConnectByStatic("127.0.0.1", 8000, "user", "pass", "127.0.0.1", 8001, 0, 5);
+            s.ConnectByStatic("127.0.0.1", 8000, "user", "pass", "127.0.0.1", 8001, SipMarketApi.UI_LOGIN_NORMAL, 5);
             _pushed.Clear();
             s.SubscribeStockList();
             Assert.Equal(new[] { "2 000001 6 9050" }, _pushed);
@@ -92,11 +92,11 @@ namespace Quant.Market.Tests
         {
             var s = Connected();
             Assert.Equal(0, s.SubscribeByGroup("SZ", new[] { "000001", "000002" }, SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_SZ_MARKETDATA));
-            Assert.Equal(0, s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, 4));
+            Assert.Equal(0, s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_STOCK_MARKETDATA));
             Assert.Equal(new[] { "2 000001 6 9050", "2 000002 6 8000" }, _pushed);
-            Assert.Equal(0, s.UnsubscribeByGroup("SZ", new[] { "000001", "000002" }, 6));
-            Assert.Equal(0, s.UnsubscribeByCode("SZ", "000001", 4));    //000001 还有一个订阅: 分组退订不退它
-            Assert.NotEqual(0, s.UnsubscribeByCode("SZ", "000002", 6)); //000002 已随分组退订
+            Assert.Equal(0, s.UnsubscribeByGroup("SZ", new[] { "000001", "000002" }, SipMarketApi.ID_SZ_MARKETDATA));
+            Assert.Equal(0, s.UnsubscribeByCode("SZ", "000001", SipMarketApi.ID_STOCK_MARKETDATA));    //000001 还有一个订阅: 分组退订不退它
+            Assert.NotEqual(0, s.UnsubscribeByCode("SZ", "000002", SipMarketApi.ID_SZ_MARKETDATA)); //000002 已随分组退订
         }
 
         [Fact]
@@ -105,12 +105,12 @@ namespace Quant.Market.Tests
             var s = Connected();
             Assert.Equal(0, s.SubscribeByMarket("SH", SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_SH_FASTDATA));
             Assert.Equal(new[] { "1 600000 9 10050", "1 600000 9 10120" }, _pushed);
-            Assert.Equal(0, s.UnsubscribeByMarket("SH", 9));
+            Assert.Equal(0, s.UnsubscribeByMarket("SH", SipMarketApi.ID_SH_FASTDATA));
 
-            s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, 4);
+            s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_STOCK_MARKETDATA);
             Assert.Equal(0, s.UnsubscribeAll());
             _pushed.Clear();
-            s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, 4);
+            s.SubscribeByCode("SZ", "000001", SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_STOCK_MARKETDATA);
             Assert.Single(_pushed);
         }
 
@@ -119,8 +119,8 @@ namespace Quant.Market.Tests
         {
             var s = Connected();
             uint id = 0, id2 = 0;
-            Assert.Equal(0, s.GenerateAbstract("SH", "600000", 9, ref id));
-            Assert.Equal(0, s.GenerateAbstract("SZ", "000001", 6, ref id2));
+            Assert.Equal(0, s.GenerateAbstract("SH", "600000", SipMarketApi.ID_SH_FASTDATA, ref id));
+            Assert.Equal(0, s.GenerateAbstract("SZ", "000001", SipMarketApi.ID_SZ_MARKETDATA, ref id2));
             Assert.Equal(0, s.SubscribeByAbstractID(id, SipMarketApi.RSS_MODE_NEW, SipMarketApi.UI_RSS_POSCUR));
             Assert.Equal(new[] { "1 600000 9 10120" }, _pushed);
 
@@ -197,11 +197,11 @@ namespace Quant.Market.Tests
             var size = Marshal.SizeOf(typeof(SipMarketApi.HistoryData));
             var pt = Marshal.AllocHGlobal(size * 4);
             var n = 0;
-            Assert.Equal(0, s.ReqHistoryData("SH", "600000", 4, SipMarketApi.UI_RSS_POSSTART, pt, 4, ref n));
+            Assert.Equal(0, s.ReqHistoryData("SH", "600000", SipMarketApi.ID_STOCK_MARKETDATA, SipMarketApi.UI_RSS_POSSTART, pt, 4, ref n));
             Assert.Equal(2, n);
             var h = (SipMarketApi.HistoryData_Stock)Marshal.PtrToStructure(pt + size, typeof(SipMarketApi.HistoryData_Stock));
             Assert.Equal(new object[] { 1u, 10120u }, new object[] { h.uPos, h.marketData.nMatch });
-            Assert.Equal(0, s.ReqHistoryData("SH", "600000", 4, SipMarketApi.UI_RSS_POSCUR, pt, 4, ref n));
+            Assert.Equal(0, s.ReqHistoryData("SH", "600000", SipMarketApi.ID_STOCK_MARKETDATA, SipMarketApi.UI_RSS_POSCUR, pt, 4, ref n));
             Assert.Equal(1, n);
             Marshal.FreeHGlobal(pt);
         }
