@@ -193,8 +193,8 @@ namespace Quant.UnifiedApi
                         for (int i = 0; i < row; i++)
                         {
                             IndexTickData sItem = (IndexTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(IndexTickData));
-                            int digist = GetDigits(stocks, sItem.sSymbol, 2);
-                            collection.Add(ConvertToTickData(sItem, digist));
+                            int digits = GetDigits(stocks, sItem.sSymbol, 2);
+                            collection.Add(ConvertToTickData(sItem, digits));
                         }
                     }
                 }
@@ -207,8 +207,8 @@ namespace Quant.UnifiedApi
                         for (int i = 0; i < row; i++)
                         {
                             FuturesTickData sItem = (FuturesTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(FuturesTickData));
-                            int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                            collection.Add(ConvertToTickData(sItem, digist));
+                            int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                            collection.Add(ConvertToTickData(sItem, digits));
                         }
                     }
                 }
@@ -221,8 +221,8 @@ namespace Quant.UnifiedApi
                         for (int i = 0; i < row; i++)
                         {
                             OptionsTickData sItem = (OptionsTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(OptionsTickData));
-                            int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                            collection.Add(ConvertToTickData(sItem, digist));
+                            int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                            collection.Add(ConvertToTickData(sItem, digits));
                         }
                     }
                 }
@@ -235,8 +235,8 @@ namespace Quant.UnifiedApi
                         for (int i = 0; i < row; i++)
                         {
                             SecurityTickData sItem = (SecurityTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityTickData));
-                            int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                            collection.Add(ConvertToTickData(sItem, digist));
+                            int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                            collection.Add(ConvertToTickData(sItem, digits));
                         }
                     }
                 }
@@ -283,8 +283,8 @@ namespace Quant.UnifiedApi
                         for (int i = 0; i < row; i++)
                         {
                             IndexTickData sItem = (IndexTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(IndexTickData));
-                            int digist = GetDigits(stocks, sItem.sSymbol, 2);
-                            collection.Add(ConvertToTickData(sItem, digist));
+                            int digits = GetDigits(stocks, sItem.sSymbol, 2);
+                            collection.Add(ConvertToTickData(sItem, digits));
                         }
                     }
                 }
@@ -297,8 +297,8 @@ namespace Quant.UnifiedApi
                         for (int i = 0; i < row; i++)
                         {
                             FuturesTickData sItem = (FuturesTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(FuturesTickData));
-                            int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                            collection.Add(ConvertToTickData(sItem, digist));
+                            int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                            collection.Add(ConvertToTickData(sItem, digits));
                         }
                     }
                 }
@@ -311,8 +311,8 @@ namespace Quant.UnifiedApi
                         for (int i = 0; i < row; i++)
                         {
                             OptionsTickData sItem = (OptionsTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(OptionsTickData));
-                            int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                            collection.Add(ConvertToTickData(sItem, digist));
+                            int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                            collection.Add(ConvertToTickData(sItem, digits));
                         }
                     }
                 }
@@ -325,8 +325,8 @@ namespace Quant.UnifiedApi
                         for (int i = 0; i < row; i++)
                         {
                             SecurityTickData sItem = (SecurityTickData)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityTickData));
-                            int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                            collection.Add(ConvertToTickData(sItem, digist));
+                            int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                            collection.Add(ConvertToTickData(sItem, digits));
                         }
                     }
                 }
@@ -372,8 +372,8 @@ namespace Quant.UnifiedApi
                     for (int i = 0; i < row; i++)
                     {
                         SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityKdata));
-                        int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                        collection.Add(ConvertToKdata(sItem, digist));
+                        int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                        collection.Add(ConvertToKdata(sItem, digits));
                     }
                 }
                 else
@@ -416,8 +416,8 @@ namespace Quant.UnifiedApi
                     for (int i = 0; i < row; i++)
                     {
                         SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityKdata));
-                        int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                        collection.Add(ConvertToKdata(sItem, digist));
+                        int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                        collection.Add(ConvertToKdata(sItem, digits));
                     }
                 }
             }
@@ -457,8 +457,8 @@ namespace Quant.UnifiedApi
                     for (int i = 0; i < row; i++)
                     {
                         SecurityKdata sItem = (SecurityKdata)Marshal.PtrToStructure(new IntPtr(p.ToInt64() + size * i), typeof(SecurityKdata));
-                        int digist = GetDigits(stocks, sItem.sSymbol, 3);
-                        collection.Add(ConvertToKdata(sItem, digist));
+                        int digits = GetDigits(stocks, sItem.sSymbol, 3);
+                        collection.Add(ConvertToKdata(sItem, digits));
                     }
                 }
                 else
@@ -623,8 +623,8 @@ namespace Quant.UnifiedApi
                 NHigh = GetDecimal(kdata.nValHigh, digits),
                 NLow = GetDecimal(kdata.nValLow, digits),
                 NClose = GetDecimal(kdata.nValClose, digits),
-                IVolume = (decimal)kdata.i64Volume,
-                IValTotal = (decimal)kdata.i64ValTotal
+                IVolume = kdata.i64Volume,
+                IValTotal = kdata.i64ValTotal
             };
         }
 
@@ -675,17 +675,17 @@ namespace Quant.UnifiedApi
         /// <param name="digits">小数点位数</param>
         private decimal GetDecimal(int num, int digits)
         {
-            return Math.Round((decimal)0.0001 * num, digits, MidpointRounding.AwayFromZero);
+            return Math.Round(0.0001m * num, digits, MidpointRounding.AwayFromZero);
         }
 
         private decimal GetDecimal(uint num, int digits)
         {
-            return Math.Round((decimal)0.0001 * num, digits, MidpointRounding.AwayFromZero);
+            return Math.Round(0.0001m * num, digits, MidpointRounding.AwayFromZero);
         }
 
         private decimal GetDecimal(long num, int digits)
         {
-            return Math.Round((decimal)0.0001 * num, digits, MidpointRounding.AwayFromZero);
+            return Math.Round(0.0001m * num, digits, MidpointRounding.AwayFromZero);
         }
 #endregion
 
