@@ -22,7 +22,7 @@ namespace Quant.UnifiedApi
 
         [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
         public static extern int Stock_ConnectServer(ref IntPtr handle, StringBuilder errorMsg, int msgSize, string address, int port,
-            string username, string password, string requestQueue, string answerQueue, int protocal, int timeout, string proxy, int useSSL);
+            string username, string password, string requestQueue, string answerQueue, int protocol, int timeout, string proxy, int useSSL);
 
         [DllImport(DllName, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
         public static extern void Stock_DisconnectServer(IntPtr handle, bool freeMem);

@@ -67,11 +67,11 @@ namespace Quant.UnifiedApi
         [SecurityCritical]//关键安全性代码
         public static int ConnectServer(ref IntPtr handle, StringBuilder errorMsg, int msgSize, string address, int port,
             string username, string password, string requestQueue = "req_zb", string answerQueue = "ans_zb",
-            int protocal = 0, int timeout = 60, string proxy = "", int useSSL = 0)
+            int protocol = 0, int timeout = 60, string proxy = "", int useSSL = 0)
         {
             try
             {
-                return GlobalApi.Stock_ConnectServer(ref handle, errorMsg, msgSize, address, port, username, password, requestQueue, answerQueue, protocal, timeout, proxy, useSSL);
+                return GlobalApi.Stock_ConnectServer(ref handle, errorMsg, msgSize, address, port, username, password, requestQueue, answerQueue, protocol, timeout, proxy, useSSL);
             }
             catch (Exception ex)
             {

@@ -373,7 +373,7 @@ int Stock_ConnectGateway(char *err, int size, const char *addr, int port, const 
 }
 
 int Stock_ConnectServer(void **h, char *err, int size, const char *addr, int port, const char *user, const char *pwd,
-                        const char *reqq, const char *ansq, int protocal, int timeout, const char *proxy, int ssl)
+                        const char *reqq, const char *ansq, int protocol, int timeout, const char *proxy, int ssl)
 {
     char msg[256] = "full";
     int code = -1;
