@@ -227,7 +227,7 @@ namespace CSToraTraderApi
         #region 登录
         public delegate void RspUserLogin(ref TstpRspUserLoginField pRspUserLogin, ref TstpRspInfoField pRspInfo, int nRequestID, bool bIsLast);
         public delegate void RspUserLogout(ref TstpUserLogoutField pUserLogout, ref TstpRspInfoField pRspInfo, int nRequestID, bool bIsLast);
-        public delegate void RspUserPasswordUpdate(ref TstpUserPasswordUpdateField pUserLogout, ref TstpRspInfoField pRspInfo, int nRequestID, bool bIsLast);
+        public delegate void RspUserPasswordUpdate(ref TstpUserPasswordUpdateField pUserPasswordUpdate, ref TstpRspInfoField pRspInfo, int nRequestID, bool bIsLast);
         #endregion
 
         #region 交易
@@ -568,9 +568,7 @@ namespace CSToraTraderApi
         #region 公有方法
         public string GetApiVersion()
         {
-            IntPtr ptr = getApiVersion();
-            string apiVersion = Marshal.PtrToStringAnsi(ptr);
-            return apiVersion;
+            return Marshal.PtrToStringAnsi(getApiVersion());
         }
         public void Connect()
         {
