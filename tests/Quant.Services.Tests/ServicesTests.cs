@@ -28,7 +28,7 @@ namespace Quant.Services.Tests
             Environment.SetEnvironmentVariable("GLOBALAPI_DATA", Path.Combine(Dir, "globalapi.txt"));
             AccountManager.Login("127.0.0.1", 9000, "10001", "111111");
             MarketManager.ApiService.Create(Path.Combine(Dir, "quotes"), OnData, IntPtr.Zero, null, IntPtr.Zero, true, false);
-            MarketManager.ApiService.ConnectByStatic("127.0.0.1", 8000, "user", "pass", "127.0.0.1", 8001, 0, 5);
+            MarketManager.ApiService.ConnectByStatic("127.0.0.1", 8000, "user", "pass", "127.0.0.1", 8001, SipMarketApi.UI_LOGIN_NORMAL, 5);
         }
 
         private static int Today { get { return DateTimeUtils.GetDate(StockHelper.Now); } }
@@ -36,7 +36,7 @@ namespace Quant.Services.Tests
         // AddSequenceDynamicViewModel.DoOrder 的参数（600000，最新价，单笔上限 1000，间隔 10 秒，撤单 5 秒，耗时 30 分钟）
         private static DataResult AddSequence(int strategyNo, int tradeNo, string fundID, string type, decimal qty, decimal price)
         {
-            return StockApi.AddSequenceDynamicOrder(strategyNo, 1, tradeNo, -1, fundID, "0", (WapExec)0, (WapType)2, 0, "600000",
+            return StockApi.AddSequenceDynamicOrder(strategyNo, 1, tradeNo, -1, fundID, "0", WapExec.Network, WapType.SequenceDynamic, 0, "600000",
                 MarketManager.GetIDByMarket("SH"), "0", AccountManager.GetCreditFlag(fundID), type.Substring(0, 1), type.Substring(1, 1),
                 0, qty, 0, 1000, 1, 0, price, 0, 1000000m, 10, 5, 0, 0, 0, 0, 0, 0, 0, 0, 0, 100, 30);
         }

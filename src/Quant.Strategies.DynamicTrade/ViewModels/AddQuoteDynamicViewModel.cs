@@ -367,8 +367,6 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
 
             string market = this.SelectedStock.Market;
             string stkcode = this.SelectedStock.StockCode;
-            //判断行情源
-            string quoteID = MarketManager.GetIDByMarket(market);
 
             var data = MarketManager.GetMarketData(stkcode, market);
             if (data != null)
@@ -528,13 +526,13 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
         {
             if (!IsValid()) return;
 
-            bool needconfirm = true;
+            bool confirmed = true;
             if (!MarketManager.HasMarketData(this._marketRealData))
             {
-                needconfirm = WindowManager.Confirm(string.Format("{0}{1},是否继续下单?", SelectedStock.StockName, LocaleHelper.GetString("LNoMarketData")), "警告");
+                confirmed = WindowManager.Confirm(string.Format("{0}{1},是否继续下单?", SelectedStock.StockName, LocaleHelper.GetString("LNoMarketData")), "警告");
             }
 
-            if (!needconfirm) return;
+            if (!confirmed) return;
             IsSaveEnabled = false;
 
             int substrategyno = 1;
@@ -558,18 +556,18 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             int orderpricelevel = 0;
             decimal orderprice = 0;
 
-            int pricelevevl = DataConvert.ToInt32(PriceSource.SelectedValue);
-            if (pricelevevl > 0 && pricelevevl != 12)
+            int pricelevel = DataConvert.ToInt32(PriceSource.SelectedValue);
+            if (pricelevel > 0 && pricelevel != 12)
             {
                 orderpricetype = 2;
-                if (pricelevevl == 13) //跌停价
+                if (pricelevel == 13) //跌停价
                 {
                     orderpricetype = 6;
                     orderprice = _marketRealData.NLowLimit;
                 }
-                orderpricelevel = pricelevevl;
+                orderpricelevel = pricelevel;
             }
-            else if (pricelevevl == 0)
+            else if (pricelevel == 0)
             {
                 orderpricetype = 1;
                 orderpricelevel = 0;
@@ -577,12 +575,12 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             else
             {
                 orderpricetype = 3;
-                if (pricelevevl == 12)  //涨停价
+                if (pricelevel == 12)  //涨停价
                 {
                     orderpricetype = 5;
                     orderprice = _marketRealData.NHighLimit;
                 }
-                orderpricelevel = Math.Abs(pricelevevl);
+                orderpricelevel = Math.Abs(pricelevel);
             }
 
             int floatpoint = DataConvert.ToInt32(PriceFloatSource.SelectedValue); //浮动跳

@@ -20,7 +20,7 @@ using System.Windows.Threading;
 namespace Quant.Strategies.DynamicTrade.ViewModels
 {
     /// <summary>
-    /// 序列化动态
+    /// 时序动态
     /// </summary>
     public class AddSequenceDynamicViewModel : BaseViewModel
     {
@@ -392,7 +392,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
         {
             if (SelectedStock != null)
             {
-                string _creditFlag = AccountManager.GetCreditFlag(_fundID);
+                string creditFlag = AccountManager.GetCreditFlag(_fundID);
                 TaskHelper.Run(() =>
                 {
                     if (isChanged)
@@ -410,7 +410,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                         switch (type)
                         {
                             case "B0":
-                                var stockfund = StockManager.GetStockFund(string.Empty, _creditFlag, _fundID);
+                                var stockfund = StockManager.GetStockFund(string.Empty, creditFlag, _fundID);
                                 MaximumQuantity = CurrentPrice > 0m ? Math.Floor(stockfund.Fundavl / CurrentPrice / 100) * 100 : 0m;
                                 AvailableContent = "最大可买入";
                                 AvailableVisibility = Visibility.Visible;
@@ -422,8 +422,8 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                                 break;
                             case "B1":
                                 var assetbalance = StockManager.GetAssetBalance("0", _fundID);
-                                decimal quantity = assetbalance.FinanceAvailableCredit < assetbalance.AvailableCredit ? assetbalance.FinanceAvailableCredit : assetbalance.AvailableCredit;
-                                MaximumQuantity = CurrentPrice > 0m ? Math.Floor(quantity / CurrentPrice / 100) * 100 : 0;
+                                decimal creditAmt = assetbalance.FinanceAvailableCredit < assetbalance.AvailableCredit ? assetbalance.FinanceAvailableCredit : assetbalance.AvailableCredit;
+                                MaximumQuantity = CurrentPrice > 0m ? Math.Floor(creditAmt / CurrentPrice / 100) * 100 : 0;
                                 AvailableContent = "最大可融资买入";
                                 AvailableVisibility = Visibility.Visible;
                                 break;
@@ -457,7 +457,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                 TradeTypeSource = StockHelper.GetTradeTypeSource(SelectedStock, string.Empty, _isCredit);
                 timer = new DispatcherTimer();
                 timer.Interval = TimeSpan.FromSeconds(5);
-                timer.Tick += new EventHandler(GetMarketData);
+                timer.Tick += GetMarketData;
                 timer.Start();
                 GetStockSum(true);
             }
@@ -591,7 +591,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
         }
 
         /// <summary>
-        /// 向服务端提交序列化动态委托
+        /// 向服务端提交时序动态委托
         /// </summary>
         public void DoOrder()
         {
@@ -734,23 +734,23 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             }
             TaskHelper.Run(() =>
               {
-                  var resultData = StockApi.AddSequenceDynamicOrder(_strategyNo, substrategyno, tradeNo, stparamid, _fundID, msgid, (WapExec)0, (WapType)2, parentorderid, stockCode, marketID, stktype, tradetype, bsflag, credittype, orderqtytype, OrderQuantity, orderamount,
+                  var resultData = StockApi.AddSequenceDynamicOrder(_strategyNo, substrategyno, tradeNo, stparamid, _fundID, msgid, WapExec.Network, WapType.SequenceDynamic, parentorderid, stockCode, marketID, stktype, tradetype, bsflag, credittype, orderqtytype, OrderQuantity, orderamount,
                   UpperLimit, orderpricetype, orderpricelevel, orderprice, floatpoint, orderlimitprice, ordersfrequency.ToInt32(), subordervalidperiod, ordernumlimittype, fixvalue, marketdeep, markettraderatio, ordermaxprice, orderminprice, orderlimitpricetype, starttime,
                   startmode, mintradeunit, executetime);
-                  var _content = string.Empty;
+                  var content = string.Empty;
                   if (resultData.IsSuccess)
                   {
-                      _content = string.Format("新增算法单({0}){1}成功", tradeNo, stockName);
+                      content = string.Format("新增算法单({0}){1}成功", tradeNo, stockName);
                       ServiceProvider.GetEvent<SequenceDynamicRefreshEvent>().Publish(string.Empty);
                       DoCancel();
                   }
                   else
                   {
-                      _content = string.Format("新增算法单({0}){1}失败：{2}", tradeNo, stockName, resultData.Error);
+                      content = string.Format("新增算法单({0}){1}失败：{2}", tradeNo, stockName, resultData.Error);
                       WindowManager.ShowMessage("新增算法单失败：" + resultData.Error);
                   }
                   IsSaveEnabled = true;
-                  StockManager.AddOperationLog(new StockLog { StrategyNo = _strategyNo, TradeNo = tradeNo, Content = _content }, _fundID);
+                  StockManager.AddOperationLog(new StockLog { StrategyNo = _strategyNo, TradeNo = tradeNo, Content = content }, _fundID);
               });
         }
 

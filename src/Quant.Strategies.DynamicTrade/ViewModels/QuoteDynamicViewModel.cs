@@ -309,8 +309,8 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             RaisePropertyChanged("IsAllChecked");
             TaskHelper.Run(() =>
             {
-                int now = DateTimeUtils.GetDate(StockHelper.Now);
-                AlgorithmSource = StrategyManager.GetQuoteOrder(_strategyNo, -1, OrderPager, _fundID, now);
+                int date = DateTimeUtils.GetDate(StockHelper.Now);
+                AlgorithmSource = StrategyManager.GetQuoteOrder(_strategyNo, -1, OrderPager, _fundID, date);
                 RefreshOrder(this, EventArgs.Empty);
                 LoadingVisibility = Visibility.Collapsed;
             }, ref _orderCTS);
@@ -353,7 +353,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                     ObservableCollection<DynamicOrder> result = StrategyManager.GetQuoteOrder(_strategyNo, -1, OrderPager, _fundID, 0);
                     if (result != null)
                     {
-                        ThreadDispatcher.Invoke(new Action(() =>
+                        ThreadDispatcher.Invoke(() =>
                         {
                             foreach (var item in AlgorithmSource)
                             {
@@ -371,7 +371,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                                     item.EndTime = target.EndTime;
                                 }
                             }
-                        }));
+                        });
                     }
                 }, ref _stockCTS);
             }
@@ -456,9 +456,9 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
         /// </summary>
         private void AddOrder()
         {
-            Popup view = WindowManager.GetOrCreateWindow("AddQuoteDynamic", "新增算法", 685, 400);
-            view.ControlContent = new AddQuoteDynamicView(_strategyNo, _fundID);
-            view.Show();
+            Popup win = WindowManager.GetOrCreateWindow("AddQuoteDynamic", "新增算法", 685, 400);
+            win.ControlContent = new AddQuoteDynamicView(_strategyNo, _fundID);
+            win.Show();
         }
 
         /// <summary>

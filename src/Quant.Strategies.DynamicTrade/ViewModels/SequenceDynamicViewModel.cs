@@ -209,7 +209,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                 return;
             }
 
-            ThreadDispatcher.Invoke(new Action(() =>
+            ThreadDispatcher.Invoke(() =>
             {
                 //获取符合条件列表项
                 DynamicOrder order = SequenceDynamicSource.FirstOrDefault(item => item.TradeNo == report.TradeNo);
@@ -219,8 +219,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                     {
                         //加入操作日志
                         StockLog log = new StockLog { StrategyNo = report.StrategyNo };
-                        string str = StockHelper.GetDynamicStatus(report.Status);
-                        log.Content = string.Format("时序算法单{0}{1}", report.TradeNo, str);
+                        log.Content = string.Format("时序算法单{0}{1}", report.TradeNo, StockHelper.GetDynamicStatus(report.Status));
                         StockManager.AddOperationLog(log, "");
                     }
 
@@ -244,7 +243,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                         order.StatusText = StockHelper.GetDynamicStatus(newOrder.Status);
                     }
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -313,7 +312,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                         ObservableCollection<DynamicOrder> query = StrategyManager.GetSequenceOrder(_strategyNo, -1, OrderPager, _fundID, date);
                         if (query != null)
                         {
-                            ThreadDispatcher.Invoke(new Action(() =>
+                            ThreadDispatcher.Invoke(() =>
                             {
                                 foreach (DynamicOrder item in SequenceDynamicSource)
                                 {
@@ -333,7 +332,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                                         item.EndTime = order.EndTime;
                                     }
                                 }
-                            }));
+                            });
                         }
                     }, ref _stockCTS);
                 }
