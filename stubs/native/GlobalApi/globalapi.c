@@ -1,8 +1,8 @@
 /* Stand-in for GlobalApi.dll, the trading counter's DLL that Quant.UnifiedApi.GlobalApi declares and TradeService
    calls (src/Quant.UnifiedApi/TradeService.cs). Built by build.sh into libGlobalApi.so, mapped by
    stubs/Quant.UnifiedApi.dll.config. A counter in memory: sessions by handle, logins checked against a data file,
-   and what the algorithm-order screens of Quant.Strategies.DynamicTrade ask for: trade numbers, sequence and quote orders, funds,
-   positions, credit, the operation log. Opens no socket: any non-empty address is taken.
+   and what the algorithm-order screens of Quant.Strategies.DynamicTrade ask for: trade numbers, sequence and quote
+   orders, funds, positions, credit, the operation log. Opens no socket: any non-empty address is taken.
 
 DATA FILE: path in the environment setting GLOBALAPI_DATA, read at the first login. One item a line, fields
 separated by blanks, lines starting with '#' are comments:

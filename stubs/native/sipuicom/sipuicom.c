@@ -1,4 +1,4 @@
-/* Stand-in for sipuicom.dll (real-time quotes): the TDR_* functions that SipMarketApi (SipMarketApi.cs) calls.
+/* Stand-in for sipuicom.dll (real-time quotes): the TDR_* functions that SipMarketApi calls.
    Data: <slibpath>/quotes.csv, slibpath being TDR_Create's first argument (no file: TDR_Create returns 0).
    One snapshot a line, other lines skipped; the lines of one market and code are its history, oldest first,
    the last one is its current snapshot; the first lines of each code make the code table:
