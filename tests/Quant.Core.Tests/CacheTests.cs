@@ -59,6 +59,11 @@ namespace Quant.Core.Tests
             other.Clear();
             Assert.False(File.Exists(path));
             Assert.False(other.Exists("name"));
+
+            //读不出的缓存文件不当作空缓存（否则下次写入覆盖原数据）
+            File.WriteAllText(path, "[{\"Name\":\"name\"");
+            Assert.Throws<Exception>(() => new FileCache(path));
+            File.Delete(path);
         }
     }
 }

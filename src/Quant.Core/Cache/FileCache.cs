@@ -8,7 +8,7 @@ namespace Quant.Core.Cache
 {
     public class FileCache : ICache
     {
-        private ConcurrentDictionary<string, CacheObject> _cacheData;
+        private ConcurrentDictionary<string, CacheObject> _cacheData = new ConcurrentDictionary<string, CacheObject>();
         private string _cachePath;
 
         /// <summary>
@@ -52,9 +52,9 @@ namespace Quant.Core.Cache
                             _cacheData[obj.Name] = obj;
                         }
                     }
-                    catch
+                    catch (Exception e)
                     {
-
+                        throw new Exception(string.Format("Failed to read cache data from file \"{0}\", exception: {1}", path, e.Message));
                     }
                 }
             }
