@@ -139,6 +139,11 @@ namespace Quant.UnifiedApi
 
         public int SubscribeByGroup(string market, string[] codes, byte mode, int serviceID)
         {
+            if (serviceID == SipMarketApi.ID_STOCK_MARKETDATA)
+            {
+                serviceID = (market == "SH" ? SipMarketApi.ID_SH_FASTDATA : SipMarketApi.ID_SZ_MARKETDATA);
+            }
+
             for (int i = 0; i < codes.Length; i++)
             {
                 GetSubscribeCount(market, codes[i], mode, serviceID);
@@ -149,6 +154,11 @@ namespace Quant.UnifiedApi
 
         public int UnsubscribeByGroup(string market, string[] codes, int serviceID)
         {
+            if (serviceID == SipMarketApi.ID_STOCK_MARKETDATA)
+            {
+                serviceID = (market == "SH" ? SipMarketApi.ID_SH_FASTDATA : SipMarketApi.ID_SZ_MARKETDATA);
+            }
+
             var unusedCodes = new List<string>();
 
             for (int i = 0; i < codes.Length; i++)

@@ -97,6 +97,13 @@ namespace Quant.Market.Tests
             Assert.Equal(0, s.UnsubscribeByGroup("SZ", new[] { "000001", "000002" }, SipMarketApi.ID_SZ_MARKETDATA));
             Assert.Equal(0, s.UnsubscribeByCode("SZ", "000001", SipMarketApi.ID_STOCK_MARKETDATA));    //000001 还有一个订阅: 分组退订不退它
             Assert.NotEqual(0, s.UnsubscribeByCode("SZ", "000002", SipMarketApi.ID_SZ_MARKETDATA)); //000002 已随分组退订
+
+            //分组订阅、退订股票服务 4 与单个代码一样按 9（上海）计数
+            Assert.Equal(0, s.SubscribeByGroup("SH", new[] { "600000" }, SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_STOCK_MARKETDATA));
+            Assert.Equal(0, s.SubscribeByCode("SH", "600000", SipMarketApi.RSS_MODE_INC, SipMarketApi.ID_STOCK_MARKETDATA));
+            Assert.Equal(0, s.UnsubscribeByGroup("SH", new[] { "600000" }, SipMarketApi.ID_STOCK_MARKETDATA));
+            Assert.Equal(0, s.UnsubscribeByCode("SH", "600000", SipMarketApi.ID_STOCK_MARKETDATA));
+            Assert.NotEqual(0, s.UnsubscribeByCode("SH", "600000", SipMarketApi.ID_STOCK_MARKETDATA));
         }
 
         [Fact]
