@@ -177,7 +177,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                 _isImmediately = value;
                 _isTiming = !_isImmediately;
 
-                IsTimingEnabled = false;
+                IsTimingEnabled = _isTiming;
 
                 RaisePropertyChanged("IsImmediately");
                 RaisePropertyChanged("IsTiming");
@@ -196,8 +196,8 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                 _isTiming = value;
                 _isImmediately = !_isTiming;
 
-                IsTimingEnabled = true;
-                _view.timePicker.Focus();
+                IsTimingEnabled = _isTiming;
+                if (_isTiming) _view.timePicker.Focus();
 
                 RaisePropertyChanged("IsTiming");
                 RaisePropertyChanged("IsImmediately");

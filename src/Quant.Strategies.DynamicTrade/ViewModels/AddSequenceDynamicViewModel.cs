@@ -251,7 +251,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             get { return _isImmediately; }
             set
             {
-                _isImmediately = value; _isTiming = !_isImmediately; IsTimingEnabled = false;
+                _isImmediately = value; _isTiming = !_isImmediately; IsTimingEnabled = _isTiming;
                 RaisePropertyChanged("IsImmediately"); RaisePropertyChanged("IsTiming");
             }
         }
@@ -265,8 +265,8 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             get { return _isTiming; }
             set
             {
-                _isTiming = value; _isImmediately = !_isTiming; IsTimingEnabled = true;
-                _view.timePicker.Focus();
+                _isTiming = value; _isImmediately = !_isTiming; IsTimingEnabled = _isTiming;
+                if (_isTiming) _view.timePicker.Focus();
                 RaisePropertyChanged("IsTiming"); RaisePropertyChanged("IsImmediately");
             }
         }

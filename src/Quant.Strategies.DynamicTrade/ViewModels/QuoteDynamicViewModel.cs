@@ -139,7 +139,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                 {
                     StartTimer();
                 }
-                else
+                else if (!_isAutoRefresh)
                 {
                     StopTimer();
                 }
@@ -564,7 +564,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
                 ServiceProvider.GetEvent<QuoteDynamicRefreshEvent>().Publish(null);
                 return;
             }
-            var order = AlgorithmSource.FirstOrDefault(item => item.TradeNo == report.TradeNo);
+            var order = AlgorithmSource?.FirstOrDefault(item => item.TradeNo == report.TradeNo);
             if (order != null)
             {
                 if (order.Status != report.Status)

@@ -76,7 +76,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
         /// <summary>
         /// 是否自动刷新
         /// </summary>
-        public bool IsAutoRefresh { get { return _isAutoRefresh; } set { _isAutoRefresh = value; RaisePropertyChanged("IsAutoRefresh"); if (_isAutoRefresh && _timer == null) StartTimer(); else StopTimer(); } }
+        public bool IsAutoRefresh { get { return _isAutoRefresh; } set { _isAutoRefresh = value; RaisePropertyChanged("IsAutoRefresh"); if (_isAutoRefresh && _timer == null) StartTimer(); else if (!_isAutoRefresh) StopTimer(); } }
         /// <summary>
         /// 是否打开详情
         /// </summary>
@@ -212,7 +212,7 @@ namespace Quant.Strategies.DynamicTrade.ViewModels
             ThreadDispatcher.Invoke(() =>
             {
                 //获取符合条件列表项
-                DynamicOrder order = SequenceDynamicSource.FirstOrDefault(item => item.TradeNo == report.TradeNo);
+                DynamicOrder order = SequenceDynamicSource?.FirstOrDefault(item => item.TradeNo == report.TradeNo);
                 if (order != null)
                 {
                     if (order.Status != report.Status)
